@@ -1,0 +1,145 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class cannon : MonoBehaviour
+{
+
+	public Transform rotatey;
+
+	public Transform rotatex;
+
+	public Transform target;
+
+	public Transform[] targets;
+
+	private int curtarget;
+
+	public GameObject missile;
+
+	public float time;
+
+	public int force;
+
+	public Collider[] parentformissile;
+
+	public float timetonext;
+
+	private GameObject currentmissile;
+
+	private GameObject shootedmissile;
+
+	private bool reloaded;
+
+	private float lastrotate;
+
+	public cannon()
+	{
+		time = 10f;
+		force = 1000;
+	}
+
+	public virtual void Start()
+	{
+		nexttarget();
+		reload();
+	}
+
+	public virtual void Update()
+	{
+		timetonext += Time.deltaTime;
+		if (timetonext > time)
+		{
+			shoot();
+		}
+		if (timetonext > 0.8f && !reloaded)
+		{
+			reload();
+		}
+		if ((bool)currentmissile && reloaded)
+		{
+			currentmissile.transform.position = rotatex.transform.position;
+			currentmissile.transform.rotation = rotatex.transform.rotation;
+		}
+		rotatex.LookAt(target);
+		if (rotatex.localEulerAngles.x > 10)
+		{
+			Vector3 vector = rotatex.localEulerAngles;
+			vector.x = 10f;
+			rotatex.localEulerAngles = vector;
+		}
+		float num = Mathf.MoveTowardsAngle(lastrotate, rotatex.eulerAngles.y, (float)100 * Time.deltaTime);
+		Vector3 vector2 = rotatex.eulerAngles;
+		float y;
+		vector2.y = (y = num);
+		Vector3 angles;
+		rotatex.eulerAngles = (angles = vector2);
+		lastrotate = rotatex.eulerAngles.y;
+		float num2 = rotatex.eulerAngles.y - 90f;
+		Vector3 eulerAngles = rotatey.eulerAngles;
+		float y2;
+		eulerAngles.y = (y2 = num2);
+		Vector3 angles2;
+		rotatey.eulerAngles = (angles2 = eulerAngles);
+	}
+
+	public virtual void getchild(object targeted)
+	{
+		IEnumerator enumerator = ((IEnumerable)targeted).GetEnumerator();
+		try
+		{
+			while (enumerator.MoveNext())
+			{
+				Transform transform = (Transform)enumerator.Current;
+				target = transform;
+			}
+		}
+		finally
+		{
+		}
+	}
+
+	public virtual void shoot()
+	{
+		shootedmissile = currentmissile;
+		int i = 0;
+		for (int num = parentformissile.Length; i < num; i++)
+		{
+			parentformissile[i].enabled = false;
+		}
+		shootedmissile.transform.LookAt(target);
+		currentmissile.transform.position = rotatex.transform.position + new Vector3(0f, -0.2f, 0f);
+		currentmissile.transform.rotation = rotatex.transform.rotation;
+		shootedmissile.rigidbody.AddRelativeForce(new Vector3(0f, 0.01f, 1f) * force, ForceMode.Acceleration);
+		timetonext = 0f;
+		reloaded = false;
+	}
+
+	public virtual void reload()
+	{
+		reloaded = true;
+		int i = 0;
+		for (int num = parentformissile.Length; i < num; i++)
+		{
+			parentformissile[i].enabled = true;
+		}
+		currentmissile = (GameObject)Instantiate(missile, rotatex.position, rotatex.rotation);
+		if (shootedmissile)
+		{
+			shootedmissile.rigidbody.useGravity = true;
+		}
+		nexttarget();
+	}
+
+	public virtual void nexttarget()
+	{
+		curtarget++;
+		if (curtarget == targets.Length)
+		{
+			curtarget = 0;
+		}
+		getchild(targets[curtarget]);
+	}
+}

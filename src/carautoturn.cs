@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class carautoturn : MonoBehaviour
+{
+	public float time;
+
+	public bool count;
+
+	public carautoturn()
+	{
+	}
+
+	public virtual void Update()
+	{
+		if (((Component)transform.parent.transform).rigidbody.velocity.sqrMagnitude < 10f && Mathf.Abs(transform.eulerAngles.z - 180f) < 40f)
+		{
+			count = true;
+		}
+		if (count)
+		{
+			time += Time.deltaTime;
+		}
+		if (time > 1.8f && Mathf.Abs(transform.eulerAngles.z - 180f) < 40f)
+		{
+			transform.parent.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+			float num = transform.parent.transform.localPosition.y + 1f;
+			Vector3 localPosition = transform.parent.transform.localPosition;
+			localPosition.y = num;
+			transform.parent.transform.localPosition = localPosition;
+			time = 0f;
+		}
+		else if (time > 1.8f)
+		{
+			count = false;
+			time = 0f;
+		}
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		count = true;
+	}
+
+	public virtual void OnTriggerExit(Collider other)
+	{
+	}
+}

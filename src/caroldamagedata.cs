@@ -1,0 +1,8 @@
+using UnityScript.Lang;
+
+[System.Serializable]
+public partial class caroldamagedata : UnityEngine.MonoBehaviour
+{
+	public Array range;
+	public Array crashedmesh;
+}

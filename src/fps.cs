@@ -1,0 +1,51 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class fps : MonoBehaviour
+{
+	public float updateInterval;
+
+	private float accum;
+
+	private int frames;
+
+	private float timeleft;
+
+	public fps()
+	{
+		updateInterval = 0.5f;
+	}
+
+	public virtual void Start()
+	{
+		if (!(bool)guiText)
+		{
+			print("FramesPerSecond needs a GUIText component!");
+			enabled = false;
+		}
+		else
+		{
+			timeleft = updateInterval;
+		}
+	}
+
+	public virtual void Update()
+	{
+		timeleft -= Time.deltaTime;
+		accum += Time.timeScale / Time.deltaTime;
+		frames++;
+		if (!(timeleft > 0))
+		{
+			guiText.text = RuntimeServices.op_Addition(string.Empty, (accum / frames).ToString("f2"));
+			timeleft = updateInterval;
+			accum = 0;
+			frames = 0;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class haizlerdamagedata : MonoBehaviour {
+
+    public UnityScript.Lang.Array range;
+    public UnityScript.Lang.Array crashedmesh;
+}

@@ -1,0 +1,153 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class menudifficulty : MonoBehaviour
+{
+    public Joystick easy;
+    public Joystick medium;
+    public Joystick hard;
+    public GameObject back;
+    public Joystick[] backbutton;
+    private GUITexture loading;
+    private string actualtrack;
+    private int tracklevel;
+    private menudialogue dialogue;
+    private bool dialoguewait;
+
+    public menudifficulty() {
+        actualtrack = string.Empty;
+    }
+
+    public void Start() {
+        this.loading = (GUITexture) GameObject.Find("/loading").GetComponent(typeof(GUITexture));
+        this.dialogue = (menudialogue) GameObject.Find("dialogue").GetComponent("menudialogue");
+    }
+
+    public void Update() {
+        bool flag = true;
+        if ((this.dialogue.status == "ok" && this.dialoguewait == flag)) {
+            this.dialoguewait = false;
+            this.setdifficulty(this.actualtrack);
+        }
+        int num = 0;
+        for (;;) {
+            if (((Array) this.backbutton).Length > num) {
+                if (this.backbutton[num].tapCount == 1) {
+                    this.backbutton[num].tapCount = 0;
+                    this.hide();
+                }
+                ++num;
+            } else
+                break;
+        }
+        if (this.easy.tapCount == 1) {
+            this.loading.enabled = true;
+            Time.timeScale = (float) 1;
+            PlayerPrefs.SetInt("actualdifficulty", 0);
+            Application.LoadLevel(this.actualtrack);
+        }
+        if (this.medium.tapCount == 1) {
+            if (this.tracklevel >= 2) {
+                this.loading.enabled = true;
+                Time.timeScale = (float) 1;
+                PlayerPrefs.SetInt("actualdifficulty", 1);
+                Application.LoadLevel(this.actualtrack);
+            } else {
+                this.medium.tapCount = 0;
+                this.dialoguewait = true;
+                this.hide();
+                this.dialogue.info((object) "You must win bronze medal to unlock \n medium difficulty.");
+            }
+        }
+        if (this.hard.tapCount == 1) {
+            if (this.tracklevel >= 3) {
+                this.loading.enabled = true;
+                Time.timeScale = (float) 1;
+                PlayerPrefs.SetInt("actualdifficulty", 2);
+                Application.LoadLevel(this.actualtrack);
+            } else {
+                this.hard.tapCount = 0;
+                this.dialoguewait = true;
+                this.hide();
+                this.dialogue.info((object) "You must win silver medal to unlock \n hard difficulty.");
+            }
+        }
+        if ((this.actualtrack != string.Empty)) {
+            if (this.tracklevel >= 2)
+                ((Joystick) ((Component) this.medium).GetComponent
+                    (typeof(Joystick))).opacity = 0.7f;
+            else
+                ((Joystick) ((Component) this.medium).GetComponent
+                    (typeof(Joystick))).opacity = 0.1f;
+            if ((this.tracklevel >= 3))
+                ((Joystick) ((Component) this.hard).GetComponent
+                    (typeof(Joystick))).opacity = 0.7f;
+            else
+                ((Joystick) ((Component) this.hard).GetComponent
+                    (typeof(Joystick))).opacity = 0.1f;
+        }
+    }
+
+    public void setdifficulty(string track) {
+        this.actualtrack = track;
+        this.tracklevel = PlayerPrefs.GetInt(track);
+        this.disablejoystick();
+        ((Component) this.easy).gameObject.active = true;
+        ((Component) this.medium).gameObject.active = true;
+        ((Component) this.hard).gameObject.active = true;
+        this.back.active = true;
+        int num = 0;
+        for (;;) {
+            if (((Array) this.backbutton).Length > num) {
+                ((Component) this.backbutton[num]).active = true;
+                ++num;
+            } else
+                break;
+        }
+    }
+
+    public void disablejoystick() {
+        Joystick[] components = (Joystick[]) UnityEngine.Object.FindObjectsOfType(typeof (Joystick));
+        for (int index = 0; index < components.Length; ++index) {
+            components[index].ResetJoystick();
+            ((UnityEngine.Behaviour) components[index]).enabled = false;
+        }
+        ((Joystick) ((Component) this.easy).GetComponent(typeof(Joystick)))
+        .tapCount = 0;
+        ((Joystick) ((Component) this.medium).GetComponent(typeof(Joystick)))
+        .tapCount = 0;
+        ((Joystick) ((Component) this.hard).GetComponent(typeof(Joystick)))
+        .tapCount = 0;
+        ((UnityEngine.Behaviour) (Joystick)
+            ((Component) this.easy).GetComponent(typeof(Joystick))).enabled = true;
+        ((UnityEngine.Behaviour) (Joystick)
+            ((Component) this.medium).GetComponent(typeof(Joystick))).enabled = true;
+        ((UnityEngine.Behaviour) (Joystick)
+            ((Component) this.hard).GetComponent(typeof(Joystick))).enabled = true;
+    }
+
+    public void enablejoystick() {
+        Joystick[] components = (Joystick[]) UnityEngine.Object.FindObjectsOfType(typeof (Joystick));
+        for (int index = 0; index < components.Length; ++index) {
+            ((UnityEngine.Behaviour) components[index]).enabled = true;
+            components[index].ResetJoystick();
+        }
+    }
+
+    public void hide() {
+        this.enablejoystick();
+        ((Component) this.easy).gameObject.active = false;
+        ((Component) this.medium).gameObject.active = false;
+        ((Component) this.hard).gameObject.active = false;
+        int num = 0;
+        for (;;) {
+            if (((Array) this.backbutton).Length > num) {
+                ((Component) this.backbutton[num]).active = false;
+                ++num;
+            } else
+                break;
+        }
+        this.back.active = false;
+    }
+}

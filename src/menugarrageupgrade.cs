@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class menugarrageupgrade : MonoBehaviour {
+	public string atribute = string.Empty;
+	private string car = string.Empty;
+	private Joystick joy;
+	public virtual void Start() {
+		joy = (Joystick)(((GameObject)(gameObject)).GetComponent("Joystick"));
+	}
+	public virtual void Update() {
+		if (joy.tapCount == 1) {
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class soundclip : MonoBehaviour {
+
+	public AudioClip clip;
+
+}
