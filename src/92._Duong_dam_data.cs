@@ -1,4 +1,4 @@
 public partial class dongydamagedata : UnityEngine.MonoBehaviour {
-	public override void Main() {
+	public virtual void Main() {
 	}
 }

@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using UnityScript;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class cardamage : MonoBehaviour

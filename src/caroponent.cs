@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityScript;
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class caroponent : MonoBehaviour

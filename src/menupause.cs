@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
+using Array = System.Array;
 
 [Serializable]
 public class menupause : MonoBehaviour

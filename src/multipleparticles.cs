@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
+using Array = System.Array;
 
 [Serializable]
 public class multipleparticles : MonoBehaviour

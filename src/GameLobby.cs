@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class GameLobby : MonoBehaviour
+{
+	public bool showMenu;
+	public string levelname = string.Empty;
+}
