@@ -348,10 +348,10 @@ public class carcontrol : MonoBehaviour {
 		wheeltrans[1].localEulerAngles = localAngles;
 		//Работаем с колесом, которое управляет рулем
 		
-		zaves (wheelcoll[0], wheeltrans[0], 2, true);
-		zaves (wheelcoll[1], wheeltrans[1], 3, true);
-		zaves (wheelcoll[2], wheeltrans[2], 0, false);
-		zaves (wheelcoll[3], wheeltrans[3], 1, false);
+		zaves (wheelcoll[0], wheeltrans[0], 0, true);
+		zaves (wheelcoll[1], wheeltrans[1], 1, true);
+		zaves (wheelcoll[2], wheeltrans[2], 2, false);
+		zaves (wheelcoll[3], wheeltrans[3], 3, false);
 	}
 	}
 	

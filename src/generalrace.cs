@@ -72,6 +72,7 @@ public class generalrace : MonoBehaviour
                 ++wrecked;
             ++index;
         }
+        this.sort();
         if (playerdamage >= 1 || wrecked == index - 1)
             this.finnish();
         index = 0;

@@ -19,8 +19,8 @@ public class water : MonoBehaviour {
 		foreach(Transform child in collision.transform) {
 			if(child.name == watersquirtprefab.name + "(Clone)") {
 				child.particleEmitter.emit = false;
+				Destroy(child.gameObject,5);
 			}
-			Destroy(child.gameObject,5);
 		}
 	}
 }

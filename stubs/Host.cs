@@ -125,6 +125,12 @@ namespace UnityEngine
 				Scene.SendToObject(body.attachedRigidbody.gameObject, "OnTrigger" + phase, trigger.collider);
 		}
 
+		public static void BreakJoint(HingeJoint joint, float force)
+		{
+			Scene.SendToObject(joint.gameObject, "OnJointBreak", force);
+			Object.Destroy(joint);
+		}
+
 		public static void Ground(WheelCollider wheel, Collider ground, Vector3 point)
 		{
 			wheel.ground = ground;

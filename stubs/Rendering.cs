@@ -109,7 +109,20 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		public Mesh mesh;
+		public Mesh sharedMesh;
+		[NonSerialized] Mesh instance;
+
+		// Like the engine, the first read gives this filter its own copy of the shared mesh.
+		public Mesh mesh
+		{
+			get
+			{
+				if (instance == null && sharedMesh != null)
+					instance = new Mesh { name = sharedMesh.name, vertices = (Vector3[])sharedMesh.vertices.Clone() };
+				return instance;
+			}
+			set { sharedMesh = instance = value; }
+		}
 	}
 
 	public class AudioSource : Behaviour
