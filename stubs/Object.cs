@@ -318,7 +318,7 @@ namespace UnityEngine
 			bool engine = from.GetType().Assembly == typeof(Object).Assembly;
 			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(All))
-					if (!f.IsNotSerialized && !f.IsInitOnly && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serialized(f.FieldType))
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serialized(f.FieldType))
 						f.SetValue(to, Copy(f.GetValue(from), map));
 			if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
 		}
