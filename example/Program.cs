@@ -94,7 +94,6 @@ public static class Program
 					Vector3 velocity = (b.transform.position - a.transform.position).normalized * float.Parse(crash[2], System.Globalization.CultureInfo.InvariantCulture);
 					Rigidbody body = a.rigidbody ?? a.collider?.attachedRigidbody;
 					if (body) body.velocity = velocity;
-					Frame();
 					Host.Collide(a, b, velocity, a.transform.position);
 					break;
 				case "wait":

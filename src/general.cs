@@ -349,7 +349,6 @@ public class general : UnityEngine.MonoBehaviour
 	[RPC]
 	public virtual void startgame()
 	{
-		mpcarsloaded = true;
 		((mycamera)transform.GetComponent(typeof(mycamera))).target = mpplayers[mpmyindex].carobject.transform.FindChild("camerapoint");
 		((mycamera)transform.GetComponent(typeof(mycamera))).car = mpplayers[mpmyindex].carobject;
 		Time.timeScale = 1;

@@ -49,7 +49,7 @@ public class MultiplayerTests
 		public void Read()
 		{
 			var chunk = new byte[tcp.Available];
-			received.AddRange(chunk.Take(tcp.Client.Receive(chunk)));
+			if (chunk.Length > 0) received.AddRange(chunk.Take(tcp.Client.Receive(chunk)));
 			while (received.Count >= 4 && received.Count >= 4 + BitConverter.ToInt32(received.ToArray(), 0)) {
 				var r = new BinaryReader(new MemoryStream(received.Skip(4).ToArray()));
 				received.RemoveRange(0, 4 + BitConverter.ToInt32(received.ToArray(), 0));
@@ -304,7 +304,7 @@ public class MultiplayerTests
 		Assert.Empty(Host.errors);
 	}
 
-	[Fact(Skip = "crashes the test host during the client race start: under investigation")]
+	[Fact]
 	public void ClientHoldsMessagesWhileLoadingAndReportsAClosedServer()
 	{
 		Start("Anna");
