@@ -12,7 +12,6 @@ namespace UnityEngine
 		public const float frameTime = 1f / 60f;
 		public static float time, deltaTime, realtimeSinceStartup;
 		public static float timeScale = 1f;
-		public static int frameCount;
 		internal static float levelStart;
 		public static float timeSinceLevelLoad => time - levelStart;
 
@@ -21,7 +20,6 @@ namespace UnityEngine
 			deltaTime = frameTime * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += frameTime;
-			frameCount++;
 		}
 	}
 
@@ -41,8 +39,6 @@ namespace UnityEngine
 		static bool mouseUp;
 
 		public static Touch[] touches => current;
-		public static int touchCount => current.Length;
-		public static Touch GetTouch(int i) => current[i];
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
@@ -100,19 +96,15 @@ namespace UnityEngine
 		internal static string file;
 
 		public static int GetInt(string key) => values.TryGetValue(key, out object v) && v is int i ? i : 0;
-		public static float GetFloat(string key) => values.TryGetValue(key, out object v) && v is float f ? f : 0f;
 		public static string GetString(string key) => GetString(key, string.Empty);
 		public static string GetString(string key, string fallback) => values.TryGetValue(key, out object v) && v is string s ? s : fallback;
 		public static void SetInt(string key, int value) => values[key] = value;
-		public static void SetFloat(string key, float value) => values[key] = value;
 		public static void SetString(string key, string value) => values[key] = value;
-		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) => values.Remove(key);
 
 		public static void Save()
 		{
 			if (file == null) return;
-			var rows = values.ToDictionary(p => p.Key, p => new[] { p.Value is int ? "int" : p.Value is float ? "float" : "string", Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture) });
+			var rows = values.ToDictionary(p => p.Key, p => new[] { p.Value is int ? "int" : "string", p.Value.ToString() });
 			File.WriteAllText(file, JsonSerializer.Serialize(rows));
 		}
 
@@ -122,15 +114,13 @@ namespace UnityEngine
 			values = new Dictionary<string, object>();
 			if (path == null || !File.Exists(path)) return;
 			foreach (var p in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(path)))
-				values[p.Key] = p.Value[0] == "int" ? int.Parse(p.Value[1]) : p.Value[0] == "float"
-					? float.Parse(p.Value[1], System.Globalization.CultureInfo.InvariantCulture) : p.Value[1];
+				values[p.Key] = p.Value[0] == "int" ? int.Parse(p.Value[1]) : p.Value[1];
 		}
 	}
 
 	public static class Debug
 	{
 		public static void DrawLine(Vector3 from, Vector3 to, Color color) { }
-		public static void Log(object message) => MonoBehaviour.print(message);
 	}
 
 	public static class SystemInfo

@@ -43,7 +43,6 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
 		public static Vector3 back => new Vector3(0f, 0f, -1f);
 		public static Vector3 left => new Vector3(-1f, 0f, 0f);
@@ -261,9 +260,6 @@ namespace UnityEngine
 		}
 
 		public static Color red => new Color(1f, 0f, 0f, 1f);
-		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 	}
 
 	public struct Rect
@@ -287,7 +283,6 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = MathF.PI;
 		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
 
@@ -297,11 +292,7 @@ namespace UnityEngine
 		public static float Round(float f) => MathF.Round(f);
 		public static float Floor(float f) => MathF.Floor(f);
 		public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-		public static float Sin(float f) => MathF.Sin(f);
-		public static float Cos(float f) => MathF.Cos(f);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
-		public static int RoundToInt(float f) => (int)MathF.Round(f);
-		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
@@ -340,8 +331,6 @@ namespace UnityEngine
 		}
 
 		public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-
-		public static bool Approximately(float a, float b) => MathF.Abs(b - a) < Max(1e-6f * Max(MathF.Abs(a), MathF.Abs(b)), float.Epsilon * 8f);
 	}
 
 	public static class Random
@@ -353,7 +342,5 @@ namespace UnityEngine
 		public static float value => (float)random.NextDouble();
 
 		public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
-
-		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 	}
 }

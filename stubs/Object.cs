@@ -48,10 +48,6 @@ namespace UnityEngine
 			return original is GameObject ? copy : map[original];
 		}
 
-		public static Object Instantiate(Object original) =>
-			Instantiate(original, ((original as GameObject) ?? ((Component)original).gameObject).transform.position,
-				((original as GameObject) ?? ((Component)original).gameObject).transform.rotation);
-
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 
 		public static void Destroy(Object obj, float seconds)
@@ -59,8 +55,6 @@ namespace UnityEngine
 			if (!obj) return;
 			Scene.ScheduleDestroy(obj, Time.time + seconds);
 		}
-
-		public static void DontDestroyOnLoad(Object obj) => Scene.Keep(obj);
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -80,7 +74,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		bool activeSelf = true;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 
@@ -132,8 +125,6 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) =>
 			GetComponent(type) ?? transform.children.Select(t => t.gameObject.GetComponentInChildren(type)).FirstOrDefault(c => c);
 
-		public Component[] GetComponents(Type type) => components.Where(c => c && type.IsInstanceOfType(c)).ToArray();
-
 		public Rigidbody rigidbody => (Rigidbody)GetComponent(typeof(Rigidbody));
 		public Collider collider => (Collider)GetComponent(typeof(Collider));
 		public Renderer renderer => (Renderer)GetComponent(typeof(Renderer));
@@ -148,7 +139,7 @@ namespace UnityEngine
 
 		internal GameObject CopyHierarchy(Dictionary<Object, Object> map)
 		{
-			var copy = new GameObject(name, true) { activeSelf = activeSelf, tag = tag };
+			var copy = new GameObject(name, true) { activeSelf = activeSelf };
 			map[this] = copy;
 			foreach (Component c in components.Where(c => c)) {
 				var cc = (Component)Activator.CreateInstance(c.GetType(), true);
@@ -189,7 +180,6 @@ namespace UnityEngine
 
 		public Transform transform => owner.transform;
 		public bool active { get { return owner.active; } set { owner.active = value; } }
-		public string tag => owner.tag;
 
 		public Component GetComponent(Type type) => owner.GetComponent(type);
 		public Component GetComponent(string type) => owner.GetComponent(type);
@@ -228,7 +218,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-		public int childCount => children.Count;
 		public Transform root => parentTransform == null ? this : parentTransform.root;
 
 		public Transform parent {
@@ -267,8 +256,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 

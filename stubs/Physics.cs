@@ -16,8 +16,6 @@ namespace UnityEngine
 		public Vector3 centerOfMass;
 		public float mass = 1f;
 		public bool useGravity = true;
-		public bool isKinematic;
-		public float drag;
 
 		public void AddRelativeForce(Vector3 force, ForceMode mode)
 		{
@@ -71,9 +69,7 @@ namespace UnityEngine
 
 	public struct WheelFrictionCurve
 	{
-		public float extremumSlip;
 		public float extremumValue;
-		public float asymptoteSlip;
 		public float asymptoteValue;
 		public float stiffness;
 	}
@@ -96,8 +92,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 point;
 		public Vector3 normal;
-		public float force;
-		public float forwardSlip;
 		public float sidewaysSlip;
 	}
 

@@ -141,7 +141,6 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minEmission;
 		public float maxEmission;
 		public Vector3 worldVelocity;
 		public Vector3 localVelocity;

@@ -9,7 +9,6 @@ namespace UnityEngine
 	static class Scene
 	{
 		internal static readonly List<GameObject> roots = new List<GameObject>();
-		static readonly HashSet<Object> kept = new HashSet<Object>();
 		static readonly Dictionary<Object, float> dueDestroys = new Dictionary<Object, float>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static bool building;
@@ -21,7 +20,6 @@ namespace UnityEngine
 		}
 
 		internal static void Remove(GameObject g) => roots.Remove(g);
-		internal static void Keep(Object o) => kept.Add(o is Component c ? c.gameObject : o);
 
 		internal static IEnumerable<GameObject> AllObjects() =>
 			roots.ToList().Where(g => g).SelectMany(g => new[] { g.transform }.Concat(g.transform.Descendants())).Select(t => t.gameObject);
@@ -139,10 +137,8 @@ namespace UnityEngine
 		{
 			pendingLevel = null;
 			foreach (GameObject g in roots.ToList())
-				if (!kept.Contains(g)) {
-					roots.Remove(g);
-					g.MarkDestroyed();
-				}
+				g.MarkDestroyed();
+			roots.Clear();
 			dueDestroys.Clear();
 			Application.loadedLevelName = level;
 			Application.loadedLevel = Host.scenes.FindIndex(s => s.Item1 == level);
@@ -159,7 +155,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			roots.Clear();
-			kept.Clear();
 			dueDestroys.Clear();
 			pendingLevel = null;
 			building = false;

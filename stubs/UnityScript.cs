@@ -52,8 +52,6 @@ namespace UnityScript.Lang
 			return items.Count;
 		}
 
-		public void Add(object item) => items.Add(item);
-
 		public void Clear() => items.Clear();
 
 		public System.Array ToBuiltin(Type type)
