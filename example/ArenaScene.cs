@@ -1,3 +1,4 @@
+// Stands in for the game's "arena1" scene, which is not here: its layout and values (rider names) are invented.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,3 +1,4 @@
+// Stands in for the game's car prefabs, which are not here: their prices and stat levels are invented.
 using UnityEngine;
 
 public static partial class Scenes

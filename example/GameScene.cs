@@ -1,3 +1,4 @@
+// Stands in for the game's "game" scene, which is not here: its layout and values (garage ranges, tutorial text) are invented.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,3 +1,4 @@
+// Stands in for the game's "multiplayer" scene, which is not here: its layout is invented.
 using UnityEngine;
 
 public static partial class Scenes

@@ -97,7 +97,9 @@ public class GameLobby : MonoBehaviour
 
 	public virtual void OnPlayerDisconnected(NetworkPlayer player)
 	{
-		players.RemoveAll(node => node.networkPlayer == player);
+		for (int i = players.Count - 1; i >= 0; i--)
+			if (players[i].networkPlayer == player)
+				players.RemoveAt(i);
 		sendplayers();
 	}
 
@@ -144,7 +146,6 @@ public class GameLobby : MonoBehaviour
 			if (Network.isServer)
 				MasterServer.UnregisterHost();
 			Network.Disconnect();
-			closelobby();
 			return;
 		}
 

@@ -8,7 +8,6 @@ public class Joystick : MonoBehaviour
 	public int tapCount;
 	public Vector2 position;
 	public float tapTimeWindow = 0.3f;
-	[SerializeField]
 	private float buttonOpacity = 1f;
 	private int fingerId = -1;
 	private float tapEnds;
@@ -19,12 +18,9 @@ public class Joystick : MonoBehaviour
 		set
 		{
 			buttonOpacity = value;
-			if (guiTexture)
-			{
-				Color color = guiTexture.color;
-				color.a = value;
-				guiTexture.color = color;
-			}
+			Color color = guiTexture.color;
+			color.a = value;
+			guiTexture.color = color;
 		}
 	}
 

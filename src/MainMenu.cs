@@ -105,7 +105,10 @@ public class MainMenu : MonoBehaviour
 		if (menu == "multiplayer-join")
 		{
 			HostData[] hosts = MasterServer.PollHostList();
-			GUI.Label(new Rect(0.5f * Screen.width - k * 300, 0.1f * Screen.height, k * 600, k * 81), hosts.Length == 0 ? "No games found" : "Games:");
+			string title = "Games:";
+			if (hosts.Length == 0)
+				title = "No games found";
+			GUI.Label(new Rect(0.5f * Screen.width - k * 300, 0.1f * Screen.height, k * 600, k * 81), title);
 			for (int i = 0; i < hosts.Length; i++)
 			{
 				if (GUI.Button(new Rect(0.5f * Screen.width - k * 300, 0.1f * Screen.height + k * 90 * (i + 1), k * 600, k * 81), hosts[i].gameName + " (" + hosts[i].connectedPlayers + "/" + hosts[i].playerLimit + ")"))

@@ -18,9 +18,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		Space, Escape, Return, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0
+		A, D, S, W, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow
 	}
 
 	public enum TouchPhase
@@ -44,19 +42,13 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor,
-		OSXPlayer,
-		WindowsPlayer,
 		WindowsEditor,
-		IPhonePlayer,
-		Android,
-		LinuxPlayer
+		Android
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 }

@@ -70,9 +70,10 @@ namespace UnityEngine
 			return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
 		}
 
-		public static int Hold(string path)
+		public static int Hold(string path, Vector2 offset = default)
 		{
-			Input.fingers.Add(new Touch { fingerId = nextFinger, position = Centre(path), phase = TouchPhase.Began });
+			Vector2 c = Centre(path);
+			Input.fingers.Add(new Touch { fingerId = nextFinger, position = new Vector2(c.x + offset.x, c.y + offset.y), phase = TouchPhase.Began });
 			return nextFinger++;
 		}
 

@@ -14,7 +14,7 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum NetworkPeerType { Disconnected, Server, Client, Connecting }
-	public enum RPCMode { Server, Others, OthersBuffered, All, AllBuffered }
+	public enum RPCMode { Server, Others, All }
 	public enum NetworkDisconnection { LostConnection, Disconnected }
 	public enum NetworkConnectionError { NoError, CreateSocketOrThreadFailure, ConnectionFailed, TooManyConnectedPlayers, AlreadyConnectedToAnotherServer }
 
@@ -43,7 +43,6 @@ namespace UnityEngine
 		public static NetworkPlayer player { get; private set; }
 		public static NetworkPlayer[] connections => isServer ? peers.Select(p => p.player).ToArray() : others.ToArray();
 		public static bool isServer => peerType == NetworkPeerType.Server;
-		public static bool isClient => peerType == NetworkPeerType.Client;
 		public static bool isMessageQueueRunning = true;
 
 		internal static int port, maxConnections;
@@ -300,7 +299,7 @@ namespace UnityEngine
 		{
 			if (Network.peerType == NetworkPeerType.Server || Network.peerType == NetworkPeerType.Client)
 				Network.SendRpc(mode, Host.Path(gameObject), name, args);
-			if (mode == RPCMode.All || mode == RPCMode.AllBuffered || mode == RPCMode.Server && Network.isServer)
+			if (mode == RPCMode.All || mode == RPCMode.Server && Network.isServer)
 				Network.Invoke(gameObject, name, args);
 		}
 	}
@@ -309,22 +308,21 @@ namespace UnityEngine
 	{
 		public string[] ip;
 		public int port;
-		public string gameType, gameName, comment;
+		public string gameName;
 		public int connectedPlayers, playerLimit;
 	}
 
 	public static class MasterServer
 	{
 		static readonly string folder = Path.Combine(Path.GetTempPath(), "masterserver");
-		static string registered, gameType, gameName, comment;
+		static string registered, gameType, gameName;
 		static HostData[] hosts = new HostData[0];
 
-		public static void RegisterHost(string gameTypeName, string gameName, string comment = "")
+		public static void RegisterHost(string gameTypeName, string gameName)
 		{
 			if (!Network.isServer) return;
 			gameType = gameTypeName;
 			MasterServer.gameName = gameName;
-			MasterServer.comment = comment;
 			Directory.CreateDirectory(folder);
 			registered = Path.Combine(folder, Environment.ProcessId + "-" + Network.port + ".host");
 			Update();
@@ -333,7 +331,7 @@ namespace UnityEngine
 		internal static void Update()
 		{
 			if (registered == null || !Network.isServer) return;
-			File.WriteAllLines(registered, new[] { gameType, gameName, comment, Network.port.ToString(), (Network.connections.Length + 1).ToString(), (Network.maxConnections + 1).ToString(), Environment.ProcessId.ToString() });
+			File.WriteAllLines(registered, new[] { gameType, gameName, Network.port.ToString(), (Network.connections.Length + 1).ToString(), (Network.maxConnections + 1).ToString(), Environment.ProcessId.ToString() });
 		}
 
 		public static void UnregisterHost()
@@ -349,8 +347,8 @@ namespace UnityEngine
 				foreach (string file in Directory.GetFiles(folder, "*.host").OrderBy(f => File.GetCreationTimeUtc(f)))
 					try {
 						string[] l = File.ReadAllLines(file);
-						if (l[0] != gameTypeName || !Running(int.Parse(l[6]))) continue;
-						list.Add(new HostData { ip = new[] { "127.0.0.1" }, gameType = l[0], gameName = l[1], comment = l[2], port = int.Parse(l[3]), connectedPlayers = int.Parse(l[4]), playerLimit = int.Parse(l[5]) });
+						if (l[0] != gameTypeName || !Running(int.Parse(l[5]))) continue;
+						list.Add(new HostData { ip = new[] { "127.0.0.1" }, gameName = l[1], port = int.Parse(l[2]), connectedPlayers = int.Parse(l[3]), playerLimit = int.Parse(l[4]) });
 					} catch (Exception e) when (e is IOException || e is IndexOutOfRangeException || e is FormatException) {
 					}
 			hosts = list.ToArray();

@@ -270,7 +270,7 @@ namespace UnityEngine
 		{
 			Transform t = this;
 			foreach (string part in path.Split('/')) {
-				t = t.children.FirstOrDefault(c => c && c.name == part) ?? t.Descendants().FirstOrDefault(c => c.name == part);
+				t = t.children.FirstOrDefault(c => c && c.name == part);
 				if (t == null) return null;
 			}
 			return t;
@@ -293,8 +293,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class SerializeField : Attribute { }
-
 	static class Copier
 	{
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -305,7 +303,7 @@ namespace UnityEngine
 			bool engine = from.GetType().Assembly == typeof(Object).Assembly;
 			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(All))
-					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serialized(f.FieldType))
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (engine || f.IsPublic) && Serialized(f.FieldType))
 						f.SetValue(to, Copy(f.GetValue(from), map));
 			if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
 		}

@@ -3,10 +3,7 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
+		Acceleration
 	}
 
 	public class Rigidbody : Component
@@ -19,31 +16,12 @@ namespace UnityEngine
 
 		public void AddRelativeForce(Vector3 force, ForceMode mode)
 		{
-			Apply(transform.rotation * force, mode);
+			velocity += transform.rotation * force * Time.deltaTime;
 		}
 
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
 		{
-			Apply(force, mode);
-		}
-
-		void Apply(Vector3 force, ForceMode mode)
-		{
-			switch (mode)
-			{
-				case ForceMode.Acceleration:
-					velocity += force * Time.deltaTime;
-					break;
-				case ForceMode.Force:
-					velocity += force * Time.deltaTime / mass;
-					break;
-				case ForceMode.Impulse:
-					velocity += force / mass;
-					break;
-				case ForceMode.VelocityChange:
-					velocity += force;
-					break;
-			}
+			velocity += force * Time.deltaTime;
 		}
 	}
 

@@ -130,12 +130,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float pitch = 1f;
 		public float volume = 1f;
-		public bool loop;
 
-		public bool isPlaying { get; private set; }
-
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play()
+		{
+		}
 	}
 
 	public class ParticleEmitter : Component

@@ -6,15 +6,6 @@ using Xunit;
 
 public class DialogueTests
 {
-	static GameObject Button(string name, GameObject parent, float x)
-	{
-		GameObject g = parent ? Host.Child(parent, name) : new GameObject(name);
-		g.transform.localPosition = new Vector3(x, 0.5f, 0);
-		g.AddComponent<GUITexture>().pixelInset = new Rect(-50, -50, 100, 100);
-		g.AddComponent<Joystick>();
-		return g;
-	}
-
 	[Fact]
 	public void InfoDisablesOtherButtonsAndOkCloses()
 	{
@@ -23,12 +14,12 @@ public class DialogueTests
 		Host.output = printed.Add;
 		menudialogue dialogue = null;
 		Host.AddScene("dialogue", () => {
-			Button("play", null, 0.2f);
+			Scenes.Button(null, "play", 0.2f, 0.5f);
 			var root = new GameObject("dialogue");
 			dialogue = root.AddComponent<menudialogue>();
-			dialogue.ok = Button("ok", root, 0.4f);
-			dialogue.buy = Button("buy", root, 0.6f);
-			dialogue.cancel = Button("cancel", root, 0.8f);
+			dialogue.ok = Scenes.Button(root, "ok", 0.4f, 0.5f);
+			dialogue.buy = Scenes.Button(root, "buy", 0.6f, 0.5f);
+			dialogue.cancel = Scenes.Button(root, "cancel", 0.8f, 0.5f);
 			dialogue.back = Host.Child(root, "back");
 			dialogue.guitext = Host.Child(root, "guitext");
 			dialogue.guitext.AddComponent<GUIText>();

@@ -388,7 +388,8 @@ public class MenuTests
 	public void LevelButtonsLeaveNetworkGameAndReloadCurrentLevel()
 	{
 		Open();
-		Network.InitializeServer(4, 25000, false);
+		Assert.Equal(NetworkConnectionError.NoError, Network.InitializeServer(4, MultiplayerTests.FreePort(), false));
+		Assert.Equal(NetworkPeerType.Server, Network.peerType);
 		Tap("/menubuttons/multiplayer");
 		Assert.Equal("multiplayer", Application.loadedLevelName);
 		Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);

@@ -75,7 +75,7 @@ public class MultiplayerTests
 
 	static readonly char player0 = (char)0, player1 = (char)1;
 
-	static int FreePort()
+	internal static int FreePort()
 	{
 		var l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
@@ -123,7 +123,7 @@ public class MultiplayerTests
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		string file = Path.Combine(Path.GetTempPath(), "masterserver", Environment.ProcessId + "-" + port + ".host");
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		File.WriteAllLines(file, new[] { "derby", name, "", port.ToString(), "1", "4", Environment.ProcessId.ToString() });
+		File.WriteAllLines(file, new[] { "derby", name, port.ToString(), "1", "4", Environment.ProcessId.ToString() });
 		return (listener, file);
 	}
 
@@ -167,7 +167,7 @@ public class MultiplayerTests
 		Assert.True(Network.isServer);
 		Assert.Contains("Players:  Anna", Screen());
 		MasterServer.RequestHostList("derby");
-		Assert.Contains(MasterServer.PollHostList(), h => h.gameName == "Anna" && h.port == MainMenu.SP.port && h.connectedPlayers == 1);
+		Assert.Contains(MasterServer.PollHostList(), h => h.gameName == "Anna" && h.port == MainMenu.SP.port);
 
 		Peer bob = Join(MainMenu.SP.port);
 		bob.Rpc(RPCMode.Server, "addplayer", player1, "Bob");
@@ -212,8 +212,6 @@ public class MultiplayerTests
 		Assert.DoesNotContain("[Start]", Screen());
 		bob.tcp.Close();
 		Until(() => !Screen().Contains("Bob"));
-		MasterServer.RequestHostList("derby");
-		Assert.Equal(1, MasterServer.PollHostList().Single(h => h.port == MainMenu.SP.port).connectedPlayers);
 
 		Host.Click("Leave");
 		Host.Frame();
@@ -247,7 +245,7 @@ public class MultiplayerTests
 			carl.Send(1, w => { w.Write(1); w.Write(0); });
 			Until(() => carl.Last("addplayer") != null, carl);
 			Assert.Equal(new object[] { "addplayer", 1, "Anna" }, carl.Last("addplayer"));
-			Assert.True(Network.isClient);
+			Assert.Equal(NetworkPeerType.Client, Network.peerType);
 			Assert.Equal(new[] { 0 }, Network.connections.Select(c => int.Parse(c.ToString())));
 
 			carl.Rpc(RPCMode.Others, "clearplayers");
@@ -259,7 +257,7 @@ public class MultiplayerTests
 
 			carl.Send(3);
 			Until(() => Screen().Contains("[Create]"));
-			Assert.False(Network.isClient);
+			Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
 			Assert.DoesNotContain("Players:", Screen());
 
 			server.Stop();

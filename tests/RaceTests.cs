@@ -286,8 +286,8 @@ public class RaceTests
 		Host.AddScene("game", () => new GameObject("menu"));
 		Host.Load("pad");
 		Host.Frame();
-		car.joystick.position = new Vector2(0.5f, 0.5f);
-		Host.Frame();
+		Host.Hold("/pad", new Vector2(25, 25));
+		Host.Frames(2);
 		Assert.Equal(1f, car.frontWheel2.steerAngle);
 		Assert.Equal(28f, car.rearWheel2.motorTorque);
 		Assert.Equal(300f, car.rearWheel1.sidewaysFriction.extremumValue);
@@ -407,7 +407,7 @@ public class RaceTests
 		Assert.Equal(0f, Time.timeScale);
 		Host.Tap("/pause/resume");
 
-		Assert.Equal(NetworkConnectionError.NoError, Network.InitializeServer(3, 25871, false));
+		Assert.Equal(NetworkConnectionError.NoError, Network.InitializeServer(3, MultiplayerTests.FreePort(), false));
 		Host.Tap("/controls/pause");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains("[/pause/resume]", Host.Describe());
