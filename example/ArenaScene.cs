@@ -53,7 +53,7 @@ public static partial class Scenes
 		Text(finnish, "finnishtitle", "FINISH");
 		Button(finnish, "restart", 0.4f, 0.1f).AddComponent<restartlevel>();
 		Button(finnish, "menu", 0.6f, 0.1f).AddComponent<menurunlevel>().levelname = "game";
-		foreach (Transform child in finnish.transform) child.gameObject.active = false;
+		MenuHide(finnish);
 
 		GameObject pause = new GameObject("pause");
 		menupause menu = pause.AddComponent<menupause>();
@@ -61,7 +61,7 @@ public static partial class Scenes
 		menu.resumebutton = Button(pause, "resume", 0.5f, 0.6f).GetComponent<Joystick>();
 		Button(pause, "restart", 0.5f, 0.45f).AddComponent<restartlevel>();
 		Button(pause, "menu", 0.5f, 0.3f).AddComponent<menurunlevel>().levelname = "game";
-		foreach (Transform child in pause.transform) child.gameObject.active = false;
+		MenuHide(pause);
 
 		GameObject names = new GameObject("labels");
 		for (int i = 0; i < 4; i++) {
@@ -83,7 +83,7 @@ public static partial class Scenes
 		race.advert = new GameObject("advert");
 		Button(race.advert, "banner", 0.5f, 0.5f).AddComponent<advertclickcheck>();
 		race.adverttime = Text(race.advert, "time");
-		foreach (Transform child in race.advert.transform) child.gameObject.active = false;
+		MenuHide(race.advert);
 	}
 
 	static GameObject Holder(string name, string rider, Vector3 position, Color mappointcolor)

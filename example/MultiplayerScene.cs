@@ -26,7 +26,6 @@ public static partial class Scenes
 		menubackfromlevelselect back = Button(lobby.levels, "back", 0.1f, 0.1f).AddComponent<menubackfromlevelselect>();
 		back.hide = lobby.levels;
 		back.codeobject = menu;
-		foreach (Transform child in lobby.levels.transform)
-			child.gameObject.active = false;
+		MenuHide(lobby.levels);
 	}
 }

@@ -75,10 +75,10 @@ public static class Program
 					else Host.Release(arg);
 					break;
 				case "key":
-					Host.Press(Key(arg));
+					Host.Press(Host.Key(arg));
 					break;
 				case "keyup":
-					Host.KeyUp(Key(arg));
+					Host.KeyUp(Host.Key(arg));
 					break;
 				case "click":
 					if (!Host.Click(arg)) Console.WriteLine("no button \"" + arg + "\" was drawn");
@@ -107,9 +107,4 @@ public static class Program
 			Console.WriteLine(e.Message);
 		}
 	}
-
-	static KeyCode Key(string name) => name switch {
-		"up" => KeyCode.UpArrow, "down" => KeyCode.DownArrow, "left" => KeyCode.LeftArrow, "right" => KeyCode.RightArrow,
-		_ => Enum.Parse<KeyCode>(name, true)
-	};
 }

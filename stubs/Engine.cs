@@ -43,10 +43,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 
-		public static bool GetKey(string name) => GetKey(name switch {
-			"up" => KeyCode.UpArrow, "down" => KeyCode.DownArrow, "left" => KeyCode.LeftArrow, "right" => KeyCode.RightArrow,
-			_ => Enum.Parse<KeyCode>(name, true)
-		});
+		public static bool GetKey(string name) => GetKey(Host.Key(name));
 
 		public static float GetAxis(string axis) => axis != "Horizontal" ? 0f
 			: (GetKey("right") || GetKey(KeyCode.D) ? 1f : 0f) - (GetKey("left") || GetKey(KeyCode.A) ? 1f : 0f);

@@ -100,6 +100,12 @@ namespace UnityEngine
 
 		public static void KeyUp(KeyCode key) => Input.held.Remove(key);
 
+		// A key by the engine's input name ("up", "down", "left", "right") or its KeyCode name.
+		public static KeyCode Key(string name) => name switch {
+			"up" => KeyCode.UpArrow, "down" => KeyCode.DownArrow, "left" => KeyCode.LeftArrow, "right" => KeyCode.RightArrow,
+			_ => Enum.Parse<KeyCode>(name, true)
+		};
+
 		public static bool Click(string caption)
 		{
 			GUI.clicks.Add(caption);

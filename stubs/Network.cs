@@ -265,7 +265,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void WriteValue(BinaryWriter w, object a)
+		internal static void WriteValue(BinaryWriter w, object a)
 		{
 			switch (a) {
 			case int i: w.Write('i'); w.Write(i); break;
@@ -279,7 +279,7 @@ namespace UnityEngine
 			}
 		}
 
-		static object ReadValue(BinaryReader r)
+		internal static object ReadValue(BinaryReader r)
 		{
 			switch (r.ReadChar()) {
 			case 'i': return r.ReadInt32();

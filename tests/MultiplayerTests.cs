@@ -10,7 +10,8 @@ using Xunit;
 
 public class MultiplayerTests
 {
-	// The other peer, speaking the stand-in's wire format: [length][kind: 0 welcome, 1 players, 2 rpc, 3 bye][body].
+	// The other peer, speaking the stand-in's wire format: [length][kind: 0 welcome, 1 players, 2 rpc, 3 bye][body];
+	// RPC values go through the stand-in's own Network.WriteValue and ReadValue.
 	class Peer
 	{
 		public TcpClient tcp;
@@ -34,16 +35,7 @@ public class MultiplayerTests
 			w.Write(name.StartsWith("/") ? name.Substring(0, name.LastIndexOf('/')) : "/menu");
 			w.Write(name.Substring(name.LastIndexOf('/') + 1));
 			w.Write(args.Length);
-			foreach (object a in args)
-				switch (a) {
-				case int i: w.Write('i'); w.Write(i); break;
-				case float f: w.Write('f'); w.Write(f); break;
-				case bool b: w.Write('b'); w.Write(b); break;
-				case string s: w.Write('s'); w.Write(s); break;
-				case Vector3 v: w.Write('v'); w.Write(v.x); w.Write(v.y); w.Write(v.z); break;
-				case Quaternion q: w.Write('q'); w.Write(q.x); w.Write(q.y); w.Write(q.z); w.Write(q.w); break;
-				case char p: w.Write('p'); w.Write((int)p); break;
-				}
+			foreach (object a in args) Network.WriteValue(w, a);
 		});
 
 		public void Read()
@@ -59,21 +51,13 @@ public class MultiplayerTests
 				r.ReadByte();
 				r.ReadString();
 				var rpc = new List<object> { r.ReadString() };
-				for (int n = r.ReadInt32(); n > 0; n--)
-					switch (r.ReadChar()) {
-					case 'i': case 'p': rpc.Add(r.ReadInt32()); break;
-					case 'f': rpc.Add(r.ReadSingle()); break;
-					case 'b': rpc.Add(r.ReadBoolean()); break;
-					case 's': rpc.Add(r.ReadString()); break;
-					case 'v': rpc.Add(new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle())); break;
-					case 'q': rpc.Add(new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle())); break;
-					}
+				for (int n = r.ReadInt32(); n > 0; n--) rpc.Add(Network.ReadValue(r));
 				rpcs.Add(rpc.ToArray());
 			}
 		}
 	}
 
-	static readonly char player0 = (char)0, player1 = (char)1;
+	static readonly NetworkPlayer player0 = new NetworkPlayer { id = 0 }, player1 = new NetworkPlayer { id = 1 };
 
 	internal static int FreePort()
 	{
@@ -118,7 +102,7 @@ public class MultiplayerTests
 	// A game listed with the master server whose server is the test's own peer.
 	static (TcpListener, string) Listed(string name)
 	{
-		var listener = new TcpListener(IPAddress.Loopback, FreePort());
+		var listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		string file = Path.Combine(Path.GetTempPath(), "masterserver", Environment.ProcessId + "-" + port + ".host");
@@ -173,7 +157,7 @@ public class MultiplayerTests
 		bob.Rpc(RPCMode.Server, "addplayer", player1, "Bob");
 		Until(() => Screen().Contains("Players:  Anna  Bob"), bob);
 		Until(() => bob.Last("setplayer")?[2] as string == "Bob", bob);
-		Assert.Equal(new object[] { "setplayer", 0, "Anna" }, bob.rpcs[bob.rpcs.Count - 3]);
+		Assert.Equal(new object[] { "setplayer", player0, "Anna" }, bob.rpcs[bob.rpcs.Count - 3]);
 
 		Host.Type("hi");
 		Host.Click("Send");
@@ -244,7 +228,7 @@ public class MultiplayerTests
 			carl.Send(0, w => w.Write(1));
 			carl.Send(1, w => { w.Write(1); w.Write(0); });
 			Until(() => carl.Last("addplayer") != null, carl);
-			Assert.Equal(new object[] { "addplayer", 1, "Anna" }, carl.Last("addplayer"));
+			Assert.Equal(new object[] { "addplayer", player1, "Anna" }, carl.Last("addplayer"));
 			Assert.Equal(NetworkPeerType.Client, Network.peerType);
 			Assert.Equal(new[] { 0 }, Network.connections.Select(c => int.Parse(c.ToString())));
 
@@ -281,7 +265,7 @@ public class MultiplayerTests
 		Host.Load("arena1");
 		general race = (general)UnityEngine.Object.FindObjectOfType(typeof(general));
 		Until(() => bob.rpcs.Any(r => (string)r[0] == "setid" && (int)r[1] == 1), bob);
-		Assert.Equal(new object[] { "setid", 1, 1, false }, bob.rpcs.First(r => (string)r[0] == "setid" && (int)r[1] == 1));
+		Assert.Equal(new object[] { "setid", 1, player1, false }, bob.rpcs.First(r => (string)r[0] == "setid" && (int)r[1] == 1));
 		Assert.Equal(new object[] { "loadcar", 0, 0, "Anna", 0, 0, 0, 0, 0 }, bob.Last("loadcar"));
 		Assert.Equal(0f, Time.timeScale);
 		bob.Rpc(RPCMode.All, "/Main Camera/loadcar", 1, 2, "Bob", 0, 0, 0, 0, 0);
