@@ -69,7 +69,7 @@ public class advertclickcheck : MonoBehaviour
 		else
 		{
 			int width = Screen.width;
-			num = 1280f / (float)width;
+			num = (float)width / 1280f;
 			float num2 = 350f;
 			num3 = num2 * num;
 			float num4 = 60f;

@@ -64,7 +64,7 @@ public class cannon : MonoBehaviour
 			currentmissile.transform.rotation = rotatex.transform.rotation;
 		}
 		rotatex.LookAt(target);
-		if (rotatex.localEulerAngles.x > 10)
+		if (Mathf.DeltaAngle(0, rotatex.localEulerAngles.x) > 10)
 		{
 			Vector3 vector = rotatex.localEulerAngles;
 			vector.x = 10f;

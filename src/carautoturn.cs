@@ -24,7 +24,7 @@ public class carautoturn : MonoBehaviour
 		}
 		if (time > 1.8f && Mathf.Abs(transform.eulerAngles.z - 180f) < 40f)
 		{
-			transform.parent.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+			transform.parent.transform.localRotation = Quaternion.identity;
 			float num = transform.parent.transform.localPosition.y + 1f;
 			Vector3 localPosition = transform.parent.transform.localPosition;
 			localPosition.y = num;

@@ -257,8 +257,8 @@ public class carcontrol : MonoBehaviour {
 			if ((steer <-steer_max)) steer = -steer_max;
 		}
 		else {
-			if (!(steer<=0)) steer = laststeer-(2*steerSpeed*Time.deltaTime); //если не нажимали ни на какие клавиши,угол медленно обнуляется
-			else steer = laststeer + (2*steerSpeed*Time.deltaTime);
+			if (!(steer<=0)) steer = Mathf.Max(0, laststeer-(2*steerSpeed*Time.deltaTime)); //если не нажимали ни на какие клавиши,угол медленно обнуляется
+			else steer = Mathf.Min(0, laststeer + (2*steerSpeed*Time.deltaTime));
 		}
 		
 		laststeer = steer;
@@ -308,11 +308,11 @@ public class carcontrol : MonoBehaviour {
 		wheelcoll[3].brakeTorque = 100;
 		wheelcoll[0].brakeTorque = 100;
 		wheelcoll[1].brakeTorque = 100;
-		var k = wheelcoll[2].forwardFriction.stiffness*10;
+		var k = wheelfwstiff*surfacewheels[2].stiff*10;
 		var w = wheelcoll[2].forwardFriction;
 		w.stiffness = k;
 		wheelcoll[2].forwardFriction = w;
-		k = wheelcoll[2].forwardFriction.stiffness*10;
+		k = wheelfwstiff*surfacewheels[3].stiff*10;
 		w = wheelcoll[3].forwardFriction;
 		w.stiffness = k;
 		wheelcoll[3].forwardFriction = w;

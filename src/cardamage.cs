@@ -45,6 +45,8 @@ public class cardamage : MonoBehaviour
     {
         if (optionalMeshList.Length > 0)
             meshfilters = optionalMeshList;
+        else
+            meshfilters = GetComponentsInChildren<MeshFilter>();
         Vector3[] vertices;
         vertices = meshfilters[0].mesh.vertices;
         if (extractdamage)

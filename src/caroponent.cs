@@ -129,7 +129,7 @@ public class caroponent : MonoBehaviour
             if (speed == 0)
                 rigidbody.centerOfMass = new Vector3(0, teziste, 0);
             else
-                rigidbody.centerOfMass = new Vector3(-steer / steer_max * 0.6f, teziste, 0);
+                rigidbody.centerOfMass = new Vector3(-steer / (float)steer_max * 0.6f, teziste, 0);
             frontWheel1.steerAngle = steer;
         }
         frontWheel2.steerAngle = frontWheel1.steerAngle;

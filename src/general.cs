@@ -188,6 +188,9 @@ public class general : UnityEngine.MonoBehaviour
 			}
 		}
 
+		System.Array.Resize(ref names, j);
+		System.Array.Resize(ref damages, j);
+		System.Array.Resize(ref cars, j);
 		float v = damages[mpmyindex];
 		sort();
 		if (v >= 1 || f == (j - 1) || closemessage != string.Empty)
@@ -218,7 +221,7 @@ public class general : UnityEngine.MonoBehaviour
 		if (!finnished)
 		{
 			int position = 0;
-			for (int i = 0; i <= Network.connections.Length; i++)
+			for (int i = 0; i < cars.Length; i++)
 			{
 				if (cars[i] == mpplayers[mpmyindex].carobject)
 				{
@@ -244,7 +247,7 @@ public class general : UnityEngine.MonoBehaviour
 			}
 
 			int pointmp = mpplayers[mpmyindex].carcontrol.points;
-			int posbonusmp = (((Network.connections.Length + 1) - position) * 40) * (PlayerPrefs.GetInt("actualdifficulty") + 1);
+			int posbonusmp = ((cars.Length - position) * 40) * (PlayerPrefs.GetInt("actualdifficulty") + 1);
 			int totalmp = pointmp + posbonusmp;
 			string timefrommp = System.Convert.ToString(Mathf.Floor(Time.timeSinceLevelLoad / 60)) + "m " + Mathf.Floor(Time.timeSinceLevelLoad % 60) + "s";
 			string finnishnamesmp = "Position:\n\nTime:\n\n\nDemolition score:\n\nPosition bonus:\n\n\nTotal:";

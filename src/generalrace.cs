@@ -177,7 +177,7 @@ public class generalrace : MonoBehaviour
             int demolition = ((carcontrol) this.player.GetComponent(typeof(carcontrol))).points;
             int bonus = (4 - position) * 40;
             int total = demolition + bonus;
-            int seconds = (int) Time.time;
+            int seconds = (int) Time.timeSinceLevelLoad;
             string text1 = "Position:\n\nTime:\n\n\nDemolition score:\n\nPosition bonus:\n\n\nTotal:";
             string text2 = "                                            " + position + ". place\n\n" + seconds + "s\n\n\n$"
                 + demolition + "\n\n+ $" + bonus + "\n\n\n$" + total + "\n";

@@ -59,6 +59,6 @@ public class menucamera : MonoBehaviour
         this.garragecamera = false;
         this.actualspeed = this.speed * 50f;
         this.actualposition = this.position[2];
-        this.actualpositionnumber = 0;
+        this.actualpositionnumber = 2;
     }
 }

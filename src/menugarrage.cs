@@ -174,7 +174,7 @@ public class menugarrage : MonoBehaviour {
 				dialogue.info(((("You do not have enough money for this car. \n You need " + car.price)) + " $."));
 			} else {
 				buy.tapCount = 0;
-				dialogue.confirmbuy((("Do you want do buy " + "?\nCost: $ ") + car.price));
+				dialogue.confirmbuy((("Do you want do buy " + car.nameofcar + "?\nCost: $ ") + car.price));
 			}
 		}
 		loadparameters();

@@ -9,7 +9,7 @@ public class turbine : MonoBehaviour {
 		if(other.attachedRigidbody) {
 			Vector3 u = transform.position - other.transform.position;
 			u = u.normalized;
-			other.attachedRigidbody.AddForceAtPosition(Vector3.up * 3,other.transform.position+u,ForceMode.Acceleration);
+			other.attachedRigidbody.AddForceAtPosition(direction * 3,other.transform.position+u,ForceMode.Acceleration);
 			Debug.DrawLine(other.transform.position+u,other.transform.position + u + Vector3.up,Color.red);
 		}
 	}

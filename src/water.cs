@@ -8,7 +8,7 @@ public class water : MonoBehaviour {
 	}
 	
 	public void OnTriggerEnter (Collider collision) {
-		if(collision.transform.parent.gameObject.name == "wheelscolliders") {
+		if(collision.transform.parent && collision.transform.parent.gameObject.name == "wheelscolliders") {
 			GameObject emiter = null; 
 			emiter = (GameObject)Instantiate(watersquirtprefab, collision.gameObject.transform.position, collision.gameObject.transform.rotation);
 			emiter.transform.parent = collision.gameObject.transform;

@@ -4,7 +4,7 @@ using UnityEngine;
 public class watersquirt : MonoBehaviour {
 	
 	public GameObject car;
-	public int classicheight;
+	public float classicheight;
 	public bool first = true;
 	
 	public int side = 1;
@@ -18,7 +18,7 @@ public class watersquirt : MonoBehaviour {
 		if(first) {
 			car = transform.parent.gameObject;
 			
-			classicheight = (int)particleEmitter.worldVelocity.y;
+			classicheight = particleEmitter.worldVelocity.y;
 			
 			for(int i = 0;i < 2;i+= 1) {
 				if(car.name == "water") {

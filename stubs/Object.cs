@@ -125,6 +125,9 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) =>
 			GetComponent(type) ?? transform.children.Select(t => t.gameObject.GetComponentInChildren(type)).FirstOrDefault(c => c);
 
+		public T[] GetComponentsInChildren<T>() where T : Component =>
+			components.OfType<T>().Where(c => c).Concat(transform.children.SelectMany(t => t.gameObject.GetComponentsInChildren<T>())).ToArray();
+
 		public Rigidbody rigidbody => (Rigidbody)GetComponent(typeof(Rigidbody));
 		public Collider collider => (Collider)GetComponent(typeof(Collider));
 		public Renderer renderer => (Renderer)GetComponent(typeof(Renderer));
@@ -185,6 +188,7 @@ namespace UnityEngine
 		public Component GetComponent(string type) => owner.GetComponent(type);
 		public T GetComponent<T>() where T : Component => owner.GetComponent<T>();
 		public Component GetComponentInChildren(Type type) => owner.GetComponentInChildren(type);
+		public T[] GetComponentsInChildren<T>() where T : Component => owner.GetComponentsInChildren<T>();
 
 		public Rigidbody rigidbody => owner.rigidbody;
 		public Collider collider => owner.collider;

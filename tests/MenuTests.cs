@@ -120,6 +120,10 @@ public class MenuTests
 		Assert.Null(Host.Find("/menucar/carol(Clone)"));
 		Host.Frames(100);
 		Assert.True(Vector3.Distance(Host.Find("Main Camera").transform.position, Host.Find("menuview3").transform.position) < 0.5f);
+		Transform wheels = Host.Find("/menucar/dongy(Clone)/wheelscolliders").transform;
+		float front = wheels.Find("fl").GetComponent<WheelCollider>().forwardFriction.stiffness;
+		Assert.Equal(10 * front, wheels.Find("rl").GetComponent<WheelCollider>().forwardFriction.stiffness);
+		Assert.Equal(10 * front, wheels.Find("rr").GetComponent<WheelCollider>().forwardFriction.stiffness);
 		Assert.Empty(Host.errors);
 	}
 

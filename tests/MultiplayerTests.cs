@@ -282,7 +282,8 @@ public class MultiplayerTests
 
 		bob.tcp.Close();
 		Until(() => race.mpplayers[1].carcontrol.detonated);
-		Until(() => Screen().Contains(". place"));
+		Until(() => Screen().Contains("1. place"));
+		Assert.Contains("+ $40\n", Screen());
 		Assert.Empty(Host.errors);
 	}
 
@@ -311,6 +312,7 @@ public class MultiplayerTests
 
 			carl.Send(3);
 			Until(() => Screen().Contains("/finnish/finnishtitle: SERVER WAS CLOSED!"));
+			Assert.Contains("2. place", Screen());
 			Assert.Empty(Host.errors);
 		} finally {
 			server.Stop();

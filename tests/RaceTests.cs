@@ -286,8 +286,10 @@ public class RaceTests
 		Host.AddScene("game", () => new GameObject("menu"));
 		Host.Load("pad");
 		Host.Frame();
+		car.rigidbody.velocity = new Vector3(0, 0, 2);
 		Host.Hold("/pad", new Vector2(25, 25));
 		Host.Frames(2);
+		Assert.Equal(-0.06f, car.rigidbody.centerOfMass.x, 4);
 		Assert.Equal(1f, car.frontWheel2.steerAngle);
 		Assert.Equal(28f, car.rearWheel2.motorTorque);
 		Assert.Equal(300f, car.rearWheel1.sidewaysFriction.extremumValue);
@@ -358,6 +360,7 @@ public class RaceTests
 		data.range.Push(new UnityScript.Lang.Array(0, 1));
 		data.crashedmesh = new UnityScript.Lang.Array(new Vector3(0, 0, 0), new Vector3(0.5f, 0, 0), new Vector3(0, 0, 1));
 		((cardamage)player.GetComponent(typeof(cardamage))).extractdamage = true;
+		((cardamage)player.GetComponent(typeof(cardamage))).optionalMeshList = new MeshFilter[0];
 		string folder = Directory.CreateTempSubdirectory().FullName, working = Directory.GetCurrentDirectory();
 		Directory.SetCurrentDirectory(folder);
 		try {
