@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,17 +19,9 @@ public class activatechildrenafter : MonoBehaviour
 		if (!(Time.timeSinceLevelLoad < (float)timewhenstart) && !started)
 		{
 			started = true;
-			IEnumerator enumerator = ((IEnumerable)transform).GetEnumerator();
-			try
+			foreach (Transform child in transform)
 			{
-				while (enumerator.MoveNext())
-				{
-					Transform child = (Transform)enumerator.Current;
-					child.gameObject.active = true;
-				}
-			}
-			finally
-			{
+				child.gameObject.active = true;
 			}
 		}
 	}

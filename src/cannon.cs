@@ -87,25 +87,16 @@ public class cannon : MonoBehaviour
 
 	public virtual void getchild(object targeted)
 	{
-		IEnumerator enumerator = ((IEnumerable)targeted).GetEnumerator();
-		try
+		foreach (Transform child in (IEnumerable)targeted)
 		{
-			while (enumerator.MoveNext())
-			{
-				Transform transform = (Transform)enumerator.Current;
-				target = transform;
-			}
-		}
-		finally
-		{
+			target = child;
 		}
 	}
 
 	public virtual void shoot()
 	{
 		shootedmissile = currentmissile;
-		int i = 0;
-		for (int num = parentformissile.Length; i < num; i++)
+		for (int i = 0; i < parentformissile.Length; i++)
 		{
 			parentformissile[i].enabled = false;
 		}
@@ -120,8 +111,7 @@ public class cannon : MonoBehaviour
 	public virtual void reload()
 	{
 		reloaded = true;
-		int i = 0;
-		for (int num = parentformissile.Length; i < num; i++)
+		for (int i = 0; i < parentformissile.Length; i++)
 		{
 			parentformissile[i].enabled = true;
 		}

@@ -31,18 +31,11 @@ public class effectSpark : MonoBehaviour
 			}
 			if (spark)
 			{
-				GameObject sparkObject;
-				int i;
-				ContactPoint[] contacts;
-				int count;
-				if (!(rigidbody.velocity.sqrMagnitude <= minspeed) && ((System.Array)collision.contacts).Length != 0)
+				if (!(rigidbody.velocity.sqrMagnitude <= minspeed) && collision.contacts.Length != 0)
 				{
-					i = 0;
-					contacts = collision.contacts;
-					for (count = ((System.Array)contacts).Length; i < count; i++)
+					foreach (ContactPoint contactPoint in collision.contacts)
 					{
-						ContactPoint contactPoint = contacts[i];
-						sparkObject = (GameObject)UnityEngine.Object.Instantiate(sparkprefab, contactPoint.point, transform.rotation);
+						GameObject sparkObject = (GameObject)UnityEngine.Object.Instantiate(sparkprefab, contactPoint.point, transform.rotation);
 						sparkObject.transform.parent = transform;
 						UnityEngine.Object.Destroy(sparkObject, 1);
 					}

@@ -91,24 +91,19 @@ public class generalrace : MonoBehaviour
     }
 
     public void sort() {
-        for (int index1 = 0; index1 < ((Array) this.damages).Length; ++index1) {
-            int index2 = 0;
-            for (;;) {
-                if (((Array) this.damages).Length - index1 - 1 > index2) {
-                    if ((double) this.damages[index2] > (double) this.damages[index2 + 1]) {
-                        float num = this.damages[index2];
-                        this.damages[index2] = this.damages[index2 + 1];
-                        this.damages[index2 + 1] = num;
-                        string name = this.names[index2];
-                        this.names[index2] = this.names[index2 + 1];
-                        this.names[index2 + 1] = name;
-                        GameObject car = this.cars[index2];
-                        this.cars[index2] = this.cars[index2 + 1];
-                        this.cars[index2 + 1] = car;
-                    }
-                    ++index2;
-                } else
-                    break;
+        for (int i = 0; i < this.damages.Length; ++i) {
+            for (int j = 0; j < this.damages.Length - i - 1; ++j) {
+                if (this.damages[j] > this.damages[j + 1]) {
+                    float tempdamage = this.damages[j];
+                    this.damages[j] = this.damages[j + 1];
+                    this.damages[j + 1] = tempdamage;
+                    string tempname = this.names[j];
+                    this.names[j] = this.names[j + 1];
+                    this.names[j + 1] = tempname;
+                    GameObject tempcar = this.cars[j];
+                    this.cars[j] = this.cars[j + 1];
+                    this.cars[j + 1] = tempcar;
+                }
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,50 +43,26 @@ public class menubackfromlevelselect : MonoBehaviour
 			}
 			if (show)
 			{
-				IEnumerator enumerator = ((IEnumerable)show.transform).GetEnumerator();
-				try
+				foreach (Transform child in show.transform)
 				{
-					while (enumerator.MoveNext())
-					{
-						Transform child = (Transform)enumerator.Current;
-						child.gameObject.active = true;
-					}
-				}
-				finally
-				{
+					child.gameObject.active = true;
 				}
 			}
 			if (hide)
 			{
-				IEnumerator enumerator2 = ((IEnumerable)hide.transform).GetEnumerator();
-				try
+				foreach (Transform child in hide.transform)
 				{
-					while (enumerator2.MoveNext())
-					{
-						Transform child2 = (Transform)enumerator2.Current;
-						child2.gameObject.active = false;
-						
-						gameLobbyScript.showMenu = true;
-					}
-				}
-				finally
-				{
+					child.gameObject.active = false;
+					
+					gameLobbyScript.showMenu = true;
 				}
 			}
 			if (transform.name == "garrage")
 			{
 				((menucamera)GameObject.Find("Main Camera").GetComponent(typeof(menucamera))).togarrage();
-				IEnumerator enumerator3 = ((IEnumerable)GameObject.Find("Main Camera").transform).GetEnumerator();
-				try
+				foreach (Transform child in GameObject.Find("Main Camera").transform)
 				{
-					while (enumerator3.MoveNext())
-					{
-						Transform child3 = (Transform)enumerator3.Current;
-						child3.gameObject.active = true;
-					}
-				}
-				finally
-				{
+					child.gameObject.active = true;
 				}
 				((menugarrage)GameObject.Find("/garrage").GetComponent(typeof(menugarrage))).loadparameters();
 			}

@@ -30,16 +30,11 @@ public class menudifficulty : MonoBehaviour
             this.dialoguewait = false;
             this.setdifficulty(this.actualtrack);
         }
-        int num = 0;
-        for (;;) {
-            if (((Array) this.backbutton).Length > num) {
-                if (this.backbutton[num].tapCount == 1) {
-                    this.backbutton[num].tapCount = 0;
-                    this.hide();
-                }
-                ++num;
-            } else
-                break;
+        for (int i = 0; i < this.backbutton.Length; ++i) {
+            if (this.backbutton[i].tapCount == 1) {
+                this.backbutton[i].tapCount = 0;
+                this.hide();
+            }
         }
         if (this.easy.tapCount == 1) {
             this.loading.enabled = true;
@@ -97,14 +92,8 @@ public class menudifficulty : MonoBehaviour
         ((Component) this.medium).gameObject.active = true;
         ((Component) this.hard).gameObject.active = true;
         this.back.active = true;
-        int num = 0;
-        for (;;) {
-            if (((Array) this.backbutton).Length > num) {
-                ((Component) this.backbutton[num]).active = true;
-                ++num;
-            } else
-                break;
-        }
+        for (int i = 0; i < this.backbutton.Length; ++i)
+            this.backbutton[i].active = true;
     }
 
     public void disablejoystick() {
@@ -140,14 +129,8 @@ public class menudifficulty : MonoBehaviour
         ((Component) this.easy).gameObject.active = false;
         ((Component) this.medium).gameObject.active = false;
         ((Component) this.hard).gameObject.active = false;
-        int num = 0;
-        for (;;) {
-            if (((Array) this.backbutton).Length > num) {
-                ((Component) this.backbutton[num]).active = false;
-                ++num;
-            } else
-                break;
-        }
+        for (int i = 0; i < this.backbutton.Length; ++i)
+            this.backbutton[i].active = false;
         this.back.active = false;
     }
 }

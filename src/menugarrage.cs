@@ -60,9 +60,7 @@ public class menugarrage : MonoBehaviour {
 			}
 		}
 		{
-			var textureList = textures;
-			int textureCount = textureList.Length;
-			for (int i = 0; i < textureCount; i++) {
+			for (int i = 0; i < textures.Length; i++) {
 				if (upgradebutton[i].tapCount == 1) {
 					dialoguetype = names[i];
 					if (upgradebutton[i].opacity == 0.3f) {
@@ -86,9 +84,7 @@ public class menugarrage : MonoBehaviour {
 			}
 		}
 		{
-			var colorList = colors;
-			int colorCount = colorList.Length;
-			for (int i = 0; i < colorCount; i++) {
+			for (int i = 0; i < colors.Length; i++) {
 				if (PlayerPrefs.GetInt((carname + "color")) == i) {
 					colors[i].opacity = 0.5f;
 				} else {
@@ -180,9 +176,7 @@ public class menugarrage : MonoBehaviour {
 		loadparameters();
 		prevtap = 0;
 		{
-			var colorList = colors;
-			int colorCount = colorList.Length;
-			for (int i = 0; i < colorCount; i++) {
+			for (int i = 0; i < colors.Length; i++) {
 				prevtap += colors[i].tapCount;
 			}
 		}
@@ -212,9 +206,7 @@ public class menugarrage : MonoBehaviour {
 		values[2] = car.ParamDamage_max[indexes[2]];
 		values[3] = car.ParamBrake_max[indexes[3]];
 		{
-			var textureList = textures;
-			int textureCount = textureList.Length;
-			for (int i = 0; i < textureCount; i++) {
+			for (int i = 0; i < textures.Length; i++) {
 				float width = Mathf.InverseLerp((float)minvalues[i], (float)maxvalues[i], (float)values[i]) * barWidth;
 				Rect inset = textures[i].pixelInset;
 				inset.width = width;

@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 	[AddComponentMenu("Camera-Control/Car Smooth Follow")]
@@ -40,26 +37,12 @@ public class mycamera : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(car.transform);
-		while (enumerator.MoveNext()) {
-			object objectref = enumerator.Current;
-			if (!(objectref is Transform)) {
-				objectref = RuntimeServices.Coerce(objectref, typeof(Transform));
-			}
-			Transform t = ((Transform) (objectref));
-			car = ((Component) (t)).gameObject;
-			UnityRuntimeServices.Update(enumerator, t);
+		foreach (Transform child in car.transform) {
+			car = child.gameObject;
 		}
-		IEnumerator enumerator0 = UnityRuntimeServices.GetEnumerator(car.transform);
-		while (enumerator0.MoveNext()) {
-			object objectref0 = enumerator0.Current;
-			if (!(objectref0 is Transform)) {
-				objectref0 = RuntimeServices.Coerce(objectref0, typeof(Transform));
-			}
-			Transform subs = ((Transform) (objectref0));
-			if (((UnityEngine.Object) (subs)).name == "camerapoint") {
+		foreach (Transform subs in car.transform) {
+			if (subs.name == "camerapoint") {
 				target = subs;
-				UnityRuntimeServices.Update(enumerator0, subs);
 			}
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the engine: the UnityScript runtime pieces the scripts use (Array, Extensions, UnityRuntimeServices).
+// Stand-in for the engine: the UnityScript runtime pieces the scripts use (Array, Extensions).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,14 +75,5 @@ namespace UnityScript.Lang
 	public static class Extensions
 	{
 		public static int get_length(System.Array a) => a.Length;
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object o) => o is IEnumerable e ? e.GetEnumerator() : System.Array.Empty<object>().GetEnumerator();
-
-		public static void Update(IEnumerator e, object current)
-		{
-		}
 	}
 }
