@@ -278,11 +278,10 @@ public class general : UnityEngine.MonoBehaviour
 			return;
 		}
 
-		bool b = true;
 		mpplayers[id].player = networkplayer;
 		mpplayers[id].disabled = disabled;
 		print(System.Convert.ToString(id) + " mistni: " + Network.player + " prichozi:" + networkplayer);
-		if (Network.player == networkplayer && mpplayers[id].loaded != b)
+		if (Network.player == networkplayer && !mpplayers[id].loaded)
 		{
 			carlist cars = (carlist)FindObjectOfType(typeof(carlist));
 			mpmyindex = id;
@@ -404,7 +403,6 @@ public class general : UnityEngine.MonoBehaviour
 
 	public virtual void UpdateSingleplayer()
 	{
-		bool b = true;
 		score();
 		timetoload -= Time.deltaTime;
 		timewithoutcrash += Time.deltaTime;
@@ -480,7 +478,7 @@ public class general : UnityEngine.MonoBehaviour
 				Time.timeScale = 1;
 			}
 
-			if (tutorialshow && tutorial.active == b)
+			if (tutorialshow && tutorial.active)
 			{
 				Time.timeScale = 0;
 			}
@@ -606,11 +604,10 @@ public class general : UnityEngine.MonoBehaviour
 
 	public virtual void carhandler(GameObject car, GameObject target)
 	{
-		bool b = true;
 		carcontrol controlTarget = (carcontrol)car.GetComponent(typeof(carcontrol));
 		int stermax = controlTarget.steer_max;
 		int speed = controlTarget.speed;
-		if (car && controlTarget.computer == b && !(controlTarget.damage >= controlTarget.damage_max))
+		if (car && controlTarget.computer && !(controlTarget.damage >= controlTarget.damage_max))
 		{
 			Vector3 toOther = target.transform.position - car.transform.position;
 			Debug.DrawLine(car.transform.position, car.transform.position + Quaternion.AngleAxis(target.transform.rotation.y, Vector3.up) * new Vector3(10f, 0, 0), Color.red);

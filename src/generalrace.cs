@@ -109,7 +109,6 @@ public class generalrace : MonoBehaviour
     }
 
     public void carhandler(GameObject car, GameObject target, int id) {
-        bool flag = true;
         carcontrol carcontrol = (carcontrol) car.GetComponent(typeof(carcontrol));
         int steerMax = carcontrol.steer_max;
         int speed1 = carcontrol.speed;
@@ -120,7 +119,7 @@ public class generalrace : MonoBehaviour
             if (this.nextstep[id] == this.points.Length)
                 this.nextstep[id] = 0;
         }
-        if (car && carcontrol.computer == flag && !(carcontrol.damage >= carcontrol.damage_max)) {
+        if (car && carcontrol.computer && !(carcontrol.damage >= carcontrol.damage_max)) {
             Vector3 direction = target.transform.position - car.transform.position;
             Debug.DrawLine(car.transform.position,
                 car.transform.position + Quaternion.AngleAxis(target.transform.rotation.y, Vector3.up) * new Vector3(10, 0, 0),

@@ -25,8 +25,7 @@ public class menudifficulty : MonoBehaviour
     }
 
     public void Update() {
-        bool flag = true;
-        if ((this.dialogue.status == "ok" && this.dialoguewait == flag)) {
+        if (this.dialogue.status == "ok" && this.dialoguewait) {
             this.dialoguewait = false;
             this.setdifficulty(this.actualtrack);
         }

@@ -48,7 +48,6 @@ public class menumain : MonoBehaviour {
 		}
 	}
 	public virtual void Update() {
-		bool activeState = true;
 		if (PlayerPrefs.GetString("info") != string.Empty) {
 			dialogue.info(PlayerPrefs.GetString("info"));
 			PlayerPrefs.SetString("info", string.Empty);
@@ -71,10 +70,10 @@ public class menumain : MonoBehaviour {
 		if (exit.tapCount == 1) {
 			Application.Quit();
 		}
-		if (tutoriallast.active == activeState) {
+		if (tutoriallast.active) {
 			tutorialshow = true;
 		}
-		if (!tutoriallast.active && tutorialshow == activeState) {
+		if (!tutoriallast.active && tutorialshow) {
 			enablejoystick();
 			tutorialshow = false;
 		}

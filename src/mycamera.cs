@@ -49,7 +49,6 @@ public class mycamera : MonoBehaviour
 	
 	public virtual void LateUpdate ()
 	{
-		bool someBool = true;
 		if (!((UnityEngine.Object) (target))) {
 			return;
 		}
@@ -59,7 +58,7 @@ public class mycamera : MonoBehaviour
 		float wantedRotationAngle = target.eulerAngles.y - angularvelocity * rotationSize + posun;
 		Quaternion wantedRotation = Quaternion.Euler(0, wantedRotationAngle, 0);
 		float velocityangle = Vector3.Angle(car.rigidbody.velocity, car.transform.rotation * Vector3.left);
-		if (((carcontrol) (car.GetComponent(typeof(carcontrol)))).isreverse && velocityangle > 100 || reverse == someBool && ((carcontrol) (car.GetComponent(typeof(carcontrol)))).isreverse) {
+		if (((carcontrol) (car.GetComponent(typeof(carcontrol)))).isreverse && velocityangle > 100 || reverse && ((carcontrol) (car.GetComponent(typeof(carcontrol)))).isreverse) {
 			wantedPosition0 = target.position + wantedRotation * Vector3.forward * distance;
 			reverse = true;
 		}
