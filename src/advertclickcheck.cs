@@ -57,24 +57,21 @@ public class advertclickcheck : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		float num;
-		float num3;
-		float num5;
+		float scale;
+		float width;
+		float height;
 		if (Screen.dpi != 0)
 		{
-			num = 2f;
-			num3 = Screen.dpi * num;
-			num5 = Screen.dpi * num / 6.4f;
+			scale = 2f;
+			width = Screen.dpi * scale;
+			height = Screen.dpi * scale / 6.4f;
 		}
 		else
 		{
-			int width = Screen.width;
-			num = (float)width / 1280f;
-			float num2 = 350f;
-			num3 = num2 * num;
-			float num4 = 60f;
-			num5 = num4 * num;
+			scale = Screen.width / 1280f;
+			width = 350f * scale;
+			height = 60f * scale;
 		}
-		guiTexture.pixelInset = new Rect((float)(-num3 / 2), (float)(-num5 / 2), num3, num5);
+		guiTexture.pixelInset = new Rect(-width / 2, -height / 2, width, height);
 	}
 }

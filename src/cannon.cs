@@ -70,19 +70,13 @@ public class cannon : MonoBehaviour
 			vector.x = 10f;
 			rotatex.localEulerAngles = vector;
 		}
-		float num = Mathf.MoveTowardsAngle(lastrotate, rotatex.eulerAngles.y, (float)100 * Time.deltaTime);
-		Vector3 vector2 = rotatex.eulerAngles;
-		float y;
-		vector2.y = (y = num);
-		Vector3 angles;
-		rotatex.eulerAngles = (angles = vector2);
+		Vector3 angles = rotatex.eulerAngles;
+		angles.y = Mathf.MoveTowardsAngle(lastrotate, rotatex.eulerAngles.y, 100 * Time.deltaTime);
+		rotatex.eulerAngles = angles;
 		lastrotate = rotatex.eulerAngles.y;
-		float num2 = rotatex.eulerAngles.y - 90f;
 		Vector3 eulerAngles = rotatey.eulerAngles;
-		float y2;
-		eulerAngles.y = (y2 = num2);
-		Vector3 angles2;
-		rotatey.eulerAngles = (angles2 = eulerAngles);
+		eulerAngles.y = rotatex.eulerAngles.y - 90f;
+		rotatey.eulerAngles = eulerAngles;
 	}
 
 	public virtual void getchild(object targeted)

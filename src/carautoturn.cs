@@ -14,7 +14,7 @@ public class carautoturn : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (((Component)transform.parent.transform).rigidbody.velocity.sqrMagnitude < 10f && Mathf.Abs(transform.eulerAngles.z - 180f) < 40f)
+		if (transform.parent.rigidbody.velocity.sqrMagnitude < 10f && Mathf.Abs(transform.eulerAngles.z - 180f) < 40f)
 		{
 			count = true;
 		}
@@ -24,11 +24,10 @@ public class carautoturn : MonoBehaviour
 		}
 		if (time > 1.8f && Mathf.Abs(transform.eulerAngles.z - 180f) < 40f)
 		{
-			transform.parent.transform.localRotation = Quaternion.identity;
-			float num = transform.parent.transform.localPosition.y + 1f;
-			Vector3 localPosition = transform.parent.transform.localPosition;
-			localPosition.y = num;
-			transform.parent.transform.localPosition = localPosition;
+			transform.parent.localRotation = Quaternion.identity;
+			Vector3 localPosition = transform.parent.localPosition;
+			localPosition.y += 1f;
+			transform.parent.localPosition = localPosition;
 			time = 0f;
 		}
 		else if (time > 1.8f)

@@ -40,20 +40,10 @@ public class carcomponent : MonoBehaviour
 			hingeJoint.useLimits = true;
 			hingeJoint.breakTorque = (float)breakforce * 0.5f;
 			hingeJoint.breakForce = breakforce * 2;
-			int num = minlimit;
 			JointLimits limits = hingeJoint.limits;
-			int num2;
-			JointLimits limits2;
-			float min;
-			limits.min = (min = num);
-			JointLimits limits3;
-			hingeJoint.limits = (limits3 = limits);
-			num2 = maxlimit;
-			limits2 = hingeJoint.limits;
-			float max;
-			limits2.max = (max = num2);
-			JointLimits limits4;
-			hingeJoint.limits = (limits4 = limits2);
+			limits.min = minlimit;
+			limits.max = maxlimit;
+			hingeJoint.limits = limits;
 			if (brokenmesh != null)
 			{
 				((MeshFilter)GetComponent(typeof(MeshFilter))).mesh = brokenmesh;

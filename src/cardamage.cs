@@ -127,8 +127,6 @@ public class cardamage : MonoBehaviour
                         {
                             float force;
                             force = 1 - dist1 / 0.1f;
-                            Vector3 v;
-                            v = (Vector3)crashedmesh[k];
                             crashedmesh[k] = Vector3.Lerp((Vector3)crashedmesh[k], vertices[k] - vertices[k].normalized * 0.08f, force);
                         }
                         k++;
@@ -221,7 +219,7 @@ public class cardamage : MonoBehaviour
         int vertexIndex;
         vertexIndex = 0;
         int tot;
-        tot = Extensions.get_length((System.Array)vertices);
+        tot = vertices.Length;
         while (vertexIndex < tot)
         {
             Vector3 v;

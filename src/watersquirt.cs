@@ -28,7 +28,7 @@ public class watersquirt : MonoBehaviour {
 				}
 			}
 
-			if(transform.parent.transform.localPosition.z > 0) {
+			if(transform.parent.localPosition.z > 0) {
 				side = 1;
 			}else{
 				side = -1;
@@ -38,7 +38,7 @@ public class watersquirt : MonoBehaviour {
 		}
 		
 		
-		float sqrspd = (car.rigidbody.velocity.sqrMagnitude)*1;
+		float sqrspd = car.rigidbody.velocity.sqrMagnitude;
 		
 		float h = (sqrspd / 350) * (classicheight + 0.2f);
 		

@@ -1,4 +1,4 @@
-// Stand-in for the engine: the UnityScript runtime pieces the scripts use (Array, Extensions).
+// Stand-in for the engine: the UnityScript runtime pieces the scripts use (Array).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,10 +70,5 @@ namespace UnityScript.Lang
 		}
 
 		public IEnumerator GetEnumerator() => items.GetEnumerator();
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array a) => a.Length;
 	}
 }
