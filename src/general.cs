@@ -162,7 +162,7 @@ public class general : UnityEngine.MonoBehaviour
 		foreach (Transform child in GameObject.Find("/labels").transform)
 		{
 			mplabels[i] = (objectlabel)child.GetComponent(typeof(objectlabel));
-			((Behaviour)mplabels[i]).enabled = true;
+			mplabels[i].enabled = true;
 			i++;
 		}
 	}
@@ -231,19 +231,19 @@ public class general : UnityEngine.MonoBehaviour
 
 			foreach (Transform child in GameObject.Find("/finnish").transform)
 			{
-				((Transform)child).gameObject.active = true;
+				child.gameObject.active = true;
 			}
 
 			((Joystick)GameObject.Find("/finnish/restart").GetComponent(typeof(Joystick))).opacity = 0.3f;
 			((restartlevel)GameObject.Find("/finnish/restart").GetComponent(typeof(restartlevel))).enabled = false;
 			foreach (Transform child in GameObject.Find("/controls").transform)
 			{
-				((Transform)child).gameObject.active = false;
+				child.gameObject.active = false;
 			}
 
 			foreach (Transform child in GameObject.Find("/gui").transform)
 			{
-				((Transform)child).gameObject.active = false;
+				child.gameObject.active = false;
 			}
 
 			int pointmp = mpplayers[mpmyindex].carcontrol.points;
@@ -293,7 +293,7 @@ public class general : UnityEngine.MonoBehaviour
 
 			mpplayers[id].loaded = true;
 			mpplayers[id].car = PlayerPrefs.GetInt("selectedcar");
-			string carname = ((UnityEngine.Object)cars.cars[mpplayers[id].car]).name + "(Clone)";
+			string carname = cars.cars[mpplayers[id].car].name + "(Clone)";
 			mpplayers[id].playerName = PlayerPrefs.GetString("playerName");
 			mpplayers[id].motorindex = PlayerPrefs.GetInt(carname + "motor");
 			mpplayers[id].speedindex = PlayerPrefs.GetInt(carname + "speed");
@@ -463,7 +463,7 @@ public class general : UnityEngine.MonoBehaviour
 		{
 			foreach (Transform child in advert.transform)
 			{
-				Destroy(((Transform)child).gameObject);
+				Destroy(child.gameObject);
 			}
 
 			advertwait = -2000;
@@ -490,7 +490,7 @@ public class general : UnityEngine.MonoBehaviour
 		Screen.sleepTimeout = 0;
 		foreach (Transform child in player.transform)
 		{
-			player = ((Transform)child).gameObject;
+			player = child.gameObject;
 		}
 
 		for (int i = 0; i < oponents.Length; i++)
@@ -523,14 +523,14 @@ public class general : UnityEngine.MonoBehaviour
 			advertloadedtime = Time.realtimeSinceStartup;
 			foreach (Transform child in advert.transform)
 			{
-				((Transform)child).gameObject.SetActive(true);
+				child.gameObject.SetActive(true);
 			}
 		}
 		else
 		{
 			foreach (Transform child in advert.transform)
 			{
-				Destroy(((Transform)child).gameObject);
+				Destroy(child.gameObject);
 			}
 		}
 	}
@@ -660,17 +660,17 @@ public class general : UnityEngine.MonoBehaviour
 
 			foreach (Transform child in GameObject.Find("/finnish").transform)
 			{
-				((Transform)child).gameObject.active = true;
+				child.gameObject.active = true;
 			}
 
 			foreach (Transform child in GameObject.Find("/controls").transform)
 			{
-				((Transform)child).gameObject.active = false;
+				child.gameObject.active = false;
 			}
 
 			foreach (Transform child in GameObject.Find("/gui").transform)
 			{
-				((Transform)child).gameObject.active = false;
+				child.gameObject.active = false;
 			}
 
 			int point = ((carcontrol)player.GetComponent(typeof(carcontrol))).points;

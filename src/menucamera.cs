@@ -26,26 +26,26 @@ public class menucamera : MonoBehaviour
     }
 
     public void Update() {
-        ((Component) this).transform.position = Vector3.Lerp(((Component) this).transform.position,
+        this.transform.position = Vector3.Lerp(this.transform.position,
             this.actualposition.position,
-            Time.deltaTime * this.actualspeed / Vector3.Distance(((Component) this).transform.position, this.actualposition.position));
-        if ((double) Vector3.Distance(((Component) this).transform.position,
+            Time.deltaTime * this.actualspeed / Vector3.Distance(this.transform.position, this.actualposition.position));
+        if (Vector3.Distance(this.transform.position,
                  this.actualposition.position) <
-            (double) this.distToChange) {
+            this.distToChange) {
             if (this.garragecamera) {
                 ++this.actualpositionnumber;
-                if (this.actualpositionnumber >= ((Array) this.garrageposition).Length)
+                if (this.actualpositionnumber >= this.garrageposition.Length)
                     this.actualpositionnumber = 0;
                 this.actualposition = this.garrageposition[this.actualpositionnumber];
             } else {
                 ++this.actualpositionnumber;
-                if (this.actualpositionnumber == ((Array) this.position).Length)
+                if (this.actualpositionnumber == this.position.Length)
                     this.actualpositionnumber = 0;
                 this.actualposition = this.position[this.actualpositionnumber];
             }
             this.actualspeed = this.speed;
         }
-        ((Component) this).transform.LookAt(this.look);
+        this.transform.LookAt(this.look);
     }
 
     public void togarrage() {

@@ -21,9 +21,9 @@ public class menudialogue : MonoBehaviour
         menudialogue menudialogue =
             (menudialogue) GameObject.Find("dialogue").GetComponent("menudialogue");
         if ((menudialogue.status == "buy"))
-            print((object) "koupil si me!!!");
+            print("koupil si me!!!");
         if ((menudialogue.status == "cancel"))
-            print((object) "nekoupil si me!!!");
+            print("nekoupil si me!!!");
         if ((((Joystick) this.ok.GetComponent(typeof (Joystick))).tapCount == 1 &&
              (this.status != "false"))) {
             this.status = "ok";
@@ -77,29 +77,28 @@ public class menudialogue : MonoBehaviour
         this.back.active = false;
         this.guitext.active = false;
         this.cancel.active = false;
-        print((object) (Time.time + " - " + this.status));
+        print((Time.time + " - " + this.status));
     }
 
     public void disablejoystick() {
         Joystick[] components = (Joystick[]) UnityEngine.Object.FindObjectsOfType(typeof (Joystick));
         for (int index = 0; index < components.Length; ++index) {
             components[index].ResetJoystick();
-            ((UnityEngine.Behaviour) components[index]).enabled = false;
+            components[index].enabled = false;
         }
         ((Joystick) this.buy.GetComponent(typeof (Joystick))).tapCount = 0;
         ((Joystick) this.cancel.GetComponent(typeof (Joystick))).tapCount = 0;
         ((Joystick) this.ok.GetComponent(typeof (Joystick))).tapCount = 0;
-        ((UnityEngine.Behaviour) (Joystick) this.buy.GetComponent(typeof (Joystick))).enabled = true;
-        ((UnityEngine.Behaviour) (Joystick) this.cancel.GetComponent(typeof (Joystick))).enabled =
-            true;
-        ((UnityEngine.Behaviour) (Joystick) this.ok.GetComponent(typeof (Joystick))).enabled = true;
+        ((Joystick) this.buy.GetComponent(typeof (Joystick))).enabled = true;
+        ((Joystick) this.cancel.GetComponent(typeof (Joystick))).enabled = true;
+        ((Joystick) this.ok.GetComponent(typeof (Joystick))).enabled = true;
         this.guitext.active = true;
     }
 
     public void enablejoystick() {
         Joystick[] components = (Joystick[]) UnityEngine.Object.FindObjectsOfType(typeof (Joystick));
         for (int index = 0; index < components.Length; ++index) {
-            ((UnityEngine.Behaviour) components[index]).enabled = true;
+            components[index].enabled = true;
             components[index].ResetJoystick();
         }
     }

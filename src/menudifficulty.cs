@@ -37,34 +37,34 @@ public class menudifficulty : MonoBehaviour
         }
         if (this.easy.tapCount == 1) {
             this.loading.enabled = true;
-            Time.timeScale = (float) 1;
+            Time.timeScale = 1;
             PlayerPrefs.SetInt("actualdifficulty", 0);
             Application.LoadLevel(this.actualtrack);
         }
         if (this.medium.tapCount == 1) {
             if (this.tracklevel >= 2) {
                 this.loading.enabled = true;
-                Time.timeScale = (float) 1;
+                Time.timeScale = 1;
                 PlayerPrefs.SetInt("actualdifficulty", 1);
                 Application.LoadLevel(this.actualtrack);
             } else {
                 this.medium.tapCount = 0;
                 this.dialoguewait = true;
                 this.hide();
-                this.dialogue.info((object) "You must win bronze medal to unlock \n medium difficulty.");
+                this.dialogue.info("You must win bronze medal to unlock \n medium difficulty.");
             }
         }
         if (this.hard.tapCount == 1) {
             if (this.tracklevel >= 3) {
                 this.loading.enabled = true;
-                Time.timeScale = (float) 1;
+                Time.timeScale = 1;
                 PlayerPrefs.SetInt("actualdifficulty", 2);
                 Application.LoadLevel(this.actualtrack);
             } else {
                 this.hard.tapCount = 0;
                 this.dialoguewait = true;
                 this.hide();
-                this.dialogue.info((object) "You must win silver medal to unlock \n hard difficulty.");
+                this.dialogue.info("You must win silver medal to unlock \n hard difficulty.");
             }
         }
         if ((this.actualtrack != string.Empty)) {
@@ -87,9 +87,9 @@ public class menudifficulty : MonoBehaviour
         this.actualtrack = track;
         this.tracklevel = PlayerPrefs.GetInt(track);
         this.disablejoystick();
-        ((Component) this.easy).gameObject.active = true;
-        ((Component) this.medium).gameObject.active = true;
-        ((Component) this.hard).gameObject.active = true;
+        this.easy.gameObject.active = true;
+        this.medium.gameObject.active = true;
+        this.hard.gameObject.active = true;
         this.back.active = true;
         for (int i = 0; i < this.backbutton.Length; ++i)
             this.backbutton[i].active = true;
@@ -99,7 +99,7 @@ public class menudifficulty : MonoBehaviour
         Joystick[] components = (Joystick[]) UnityEngine.Object.FindObjectsOfType(typeof (Joystick));
         for (int index = 0; index < components.Length; ++index) {
             components[index].ResetJoystick();
-            ((UnityEngine.Behaviour) components[index]).enabled = false;
+            components[index].enabled = false;
         }
         ((Joystick) ((Component) this.easy).GetComponent(typeof(Joystick)))
         .tapCount = 0;
@@ -118,16 +118,16 @@ public class menudifficulty : MonoBehaviour
     public void enablejoystick() {
         Joystick[] components = (Joystick[]) UnityEngine.Object.FindObjectsOfType(typeof (Joystick));
         for (int index = 0; index < components.Length; ++index) {
-            ((UnityEngine.Behaviour) components[index]).enabled = true;
+            components[index].enabled = true;
             components[index].ResetJoystick();
         }
     }
 
     public void hide() {
         this.enablejoystick();
-        ((Component) this.easy).gameObject.active = false;
-        ((Component) this.medium).gameObject.active = false;
-        ((Component) this.hard).gameObject.active = false;
+        this.easy.gameObject.active = false;
+        this.medium.gameObject.active = false;
+        this.hard.gameObject.active = false;
         for (int i = 0; i < this.backbutton.Length; ++i)
             this.backbutton[i].active = false;
         this.back.active = false;

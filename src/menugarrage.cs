@@ -183,10 +183,10 @@ public class menugarrage : MonoBehaviour {
 		prevtap += nextcar.tapCount + previouscar.tapCount;
 	}
 	public virtual void Start() {
-		this.mouseclicked = (mouseclicked)(((GameObject)(GameObject.Find("Main Camera"))).GetComponent("mouseclicked"));
-		dialogue = (menudialogue)(((GameObject)(GameObject.Find("dialogue"))).GetComponent("menudialogue"));
-		cars = (carlist)(((GameObject)(GameObject.Find("/carlist"))).GetComponent(typeof(carlist)));
-		carset = (carsettings)(((GameObject)(GameObject.Find("/menucar"))).GetComponent(typeof(carsettings)));
+		this.mouseclicked = (mouseclicked)GameObject.Find("Main Camera").GetComponent("mouseclicked");
+		dialogue = (menudialogue)GameObject.Find("dialogue").GetComponent("menudialogue");
+		cars = (carlist)GameObject.Find("/carlist").GetComponent(typeof(carlist));
+		carset = (carsettings)GameObject.Find("/menucar").GetComponent(typeof(carsettings));
 		PlayerPrefs.SetInt("dongy(Clone)", 1);
 	}
 	public virtual void loadparameters() {

@@ -6,7 +6,7 @@ public class menugarrageupgrade : MonoBehaviour {
 	private string car = string.Empty;
 	private Joystick joy;
 	public virtual void Start() {
-		joy = (Joystick)(((GameObject)(gameObject)).GetComponent("Joystick"));
+		joy = (Joystick)gameObject.GetComponent("Joystick");
 	}
 	public virtual void Update() {
 		if (joy.tapCount == 1) {

@@ -6,7 +6,7 @@ public class menulevels : MonoBehaviour {
 	private string[] meddals = new string[]{"bronze", "silver", "gold"};
 	private string[] difficulties = new string[]{"Medium", "Hard", "Hard"};
 	public virtual void Start() {
-		dialogue = (menudialogue)(((GameObject)(GameObject.Find("dialogue"))).GetComponent("menudialogue"));
+		dialogue = (menudialogue)GameObject.Find("dialogue").GetComponent("menudialogue");
 	}
 	public virtual void Update() {
 		if (PlayerPrefs.GetInt("lastposition") == 0) {

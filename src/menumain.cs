@@ -22,17 +22,17 @@ public class menumain : MonoBehaviour {
 	{
 	}
 	public virtual void Start() {
-		dialogue = (menudialogue)(((GameObject)(GameObject.Find("dialogue"))).GetComponent("menudialogue"));
+		dialogue = (menudialogue)GameObject.Find("dialogue").GetComponent("menudialogue");
 		Application.runInBackground = true;
 		Application.targetFrameRate = 60;
-		Screen.sleepTimeout = (-1);
-		if (((bool)(GameObject.Find("/menubuttons")))) {
-			play = (Joystick)(((GameObject)(GameObject.Find("/menubuttons/play"))).GetComponent("Joystick"));
-			multiplayer = (Joystick)(((GameObject)(GameObject.Find("/menubuttons/multiplayer"))).GetComponent("Joystick"));
-			garrage = (Joystick)(((GameObject)(GameObject.Find("/menubuttons/garrage"))).GetComponent("Joystick"));
-			options = (Joystick)(((GameObject)(GameObject.Find("/menubuttons/options"))).GetComponent("Joystick"));
-			about = (Joystick)(((GameObject)(GameObject.Find("/menubuttons/about"))).GetComponent("Joystick"));
-			exit = (Joystick)(((GameObject)(GameObject.Find("/menubuttons/exit"))).GetComponent("Joystick"));
+		Screen.sleepTimeout = -1;
+		if (GameObject.Find("/menubuttons")) {
+			play = (Joystick)GameObject.Find("/menubuttons/play").GetComponent("Joystick");
+			multiplayer = (Joystick)GameObject.Find("/menubuttons/multiplayer").GetComponent("Joystick");
+			garrage = (Joystick)GameObject.Find("/menubuttons/garrage").GetComponent("Joystick");
+			options = (Joystick)GameObject.Find("/menubuttons/options").GetComponent("Joystick");
+			about = (Joystick)GameObject.Find("/menubuttons/about").GetComponent("Joystick");
+			exit = (Joystick)GameObject.Find("/menubuttons/exit").GetComponent("Joystick");
 		}
 		if (PlayerPrefs.GetInt("arena1") == 0) {
 			PlayerPrefs.SetInt("arena1", 1);
@@ -84,16 +84,16 @@ public class menumain : MonoBehaviour {
 		}
 	}
 	public virtual void disablejoystick() {
-		Joystick[] joysticks = ((Joystick[])((UnityEngine.Object.FindObjectsOfType(typeof(Joystick)) as Joystick[])));
+		Joystick[] joysticks = UnityEngine.Object.FindObjectsOfType(typeof(Joystick)) as Joystick[];
 		foreach (Joystick joystick in joysticks) {
 			joystick.ResetJoystick();
-			((Joystick)joystick).enabled = false;
+			joystick.enabled = false;
 		}
 	}
 	public virtual void enablejoystick() {
-		Joystick[] joysticks = ((Joystick[])((UnityEngine.Object.FindObjectsOfType(typeof(Joystick)) as Joystick[])));
+		Joystick[] joysticks = UnityEngine.Object.FindObjectsOfType(typeof(Joystick)) as Joystick[];
 		foreach (Joystick joystick in joysticks) {
-			((Joystick)joystick).enabled = true;
+			joystick.enabled = true;
 			joystick.ResetJoystick();
 		}
 	}
