@@ -83,9 +83,8 @@ public class carsettings : MonoBehaviour
 		}
 		else
 			curcarindex = carindex;
-		carlist cScript2;
-		cScript2 = (carlist)GameObject.Find("/carlist").GetComponent(typeof(carlist));
-		makecar = (GameObject)UnityEngine.Object.Instantiate(cScript2.cars[curcarindex], transform.position, transform.rotation);
+		carlist cars = (carlist)GameObject.Find("/carlist").GetComponent(typeof(carlist));
+		makecar = (GameObject)UnityEngine.Object.Instantiate(cars.cars[curcarindex], transform.position, transform.rotation);
 		makecar.transform.parent = transform;
 		carname = makecar.name;
 		if (Network.peerType == NetworkPeerType.Disconnected && transform.name == "player" || transform.name == "menucar")

@@ -111,7 +111,7 @@ public class generalrace : MonoBehaviour
     public void carhandler(GameObject car, GameObject target, int id) {
         carcontrol carcontrol = (carcontrol) car.GetComponent(typeof(carcontrol));
         int steerMax = carcontrol.steer_max;
-        int speed1 = carcontrol.speed;
+        int speed = carcontrol.speed;
         target.transform.position = Vector3.Lerp(target.transform.position, this.points[this.nextstep[id]].transform.position,
             30 * Time.deltaTime / Vector3.Distance(target.transform.position, this.points[this.nextstep[id]].transform.position));
         if (Vector3.Distance(car.transform.position, this.points[this.nextstep[id]].transform.position) < 10) {
@@ -124,7 +124,7 @@ public class generalrace : MonoBehaviour
             Debug.DrawLine(car.transform.position,
                 car.transform.position + Quaternion.AngleAxis(target.transform.rotation.y, Vector3.up) * new Vector3(10, 0, 0),
                 Color.red);
-            float angle = Mathf.Atan2(direction.x, direction.z) * 57.29578f;
+            float angle = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
             float heading = car.transform.eulerAngles.y - 90;
             angle -= heading;
             if (angle > 180)
@@ -132,7 +132,7 @@ public class generalrace : MonoBehaviour
             if (angle < -180)
                 angle += 360f;
             int motorMax = carcontrol.motor_max;
-            if (Mathf.Abs(angle) > steerMax * 1.5f && speed1 > 200)
+            if (Mathf.Abs(angle) > steerMax * 1.5f && speed > 200)
                 carcontrol.isbrake = true;
             else
                 carcontrol.isbrake = false;
@@ -140,7 +140,7 @@ public class generalrace : MonoBehaviour
                 angle = steerMax;
             else if (angle < -steerMax)
                 angle = -steerMax;
-            if (speed1 == 0 && !carcontrol.isreverse)
+            if (speed == 0 && !carcontrol.isreverse)
                 carcontrol.staytime += Time.deltaTime;
             if (carcontrol.staytime > 2 || (carcontrol.forward < 0 && carcontrol.staytime > 0)) {
                 carcontrol.isreverse = true;
@@ -172,13 +172,13 @@ public class generalrace : MonoBehaviour
             int bonus = (4 - position) * 40;
             int total = demolition + bonus;
             int seconds = (int) Time.timeSinceLevelLoad;
-            string text1 = "Position:\n\nTime:\n\n\nDemolition score:\n\nPosition bonus:\n\n\nTotal:";
-            string text2 = "                                            " + position + ". place\n\n" + seconds + "s\n\n\n$"
+            string finnishnames = "Position:\n\nTime:\n\n\nDemolition score:\n\nPosition bonus:\n\n\nTotal:";
+            string finnishtext = "                                            " + position + ". place\n\n" + seconds + "s\n\n\n$"
                 + demolition + "\n\n+ $" + bonus + "\n\n\n$" + total + "\n";
-            GUIText guiText1 = (GUIText) GameObject.Find("/finnish/finnishtext").GetComponent(typeof(GUIText));
-            guiText1.text = text2;
-            GUIText guiText2 = (GUIText) GameObject.Find("/finnish/finnishtextnames").GetComponent(typeof(GUIText));
-            guiText2.text = text1;
+            GUIText finnishtextob = (GUIText) GameObject.Find("/finnish/finnishtext").GetComponent(typeof(GUIText));
+            finnishtextob.text = finnishtext;
+            GUIText finnishnamesob = (GUIText) GameObject.Find("/finnish/finnishtextnames").GetComponent(typeof(GUIText));
+            finnishnamesob.text = finnishnames;
             PlayerPrefs.SetInt("points", PlayerPrefs.GetInt("points") + total);
             this.finnished = true;
         }
