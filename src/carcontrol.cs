@@ -532,7 +532,7 @@ public class carcontrol : MonoBehaviour {
 			//даем урон:
 			var radar = (carcontrol)collision.gameObject.GetComponent(typeof(carcontrol));
 			if (damage/damage_max <= 0.8f || (collisiondamage >= 5 && radar)) damage += (collisiondamage);
-			if (radar && radar && bothspeed > 0.5f && collisiondamage >= 5 && !detonated ){
+			if (radar && bothspeed > 0.5f && collisiondamage >= 5 && !detonated ){
 			int temppoints = (int)collisiondamage; //если скорость машины со столкновением не = 0    
 			if (damage > damage_max) temppoints += 50; //если заработали полный урон, суммируем+50
 			radar.points+=temppoints; // итоговые очки игрока

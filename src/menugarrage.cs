@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 [Serializable]
 public class menugarrage : MonoBehaviour {
@@ -191,10 +190,10 @@ public class menugarrage : MonoBehaviour {
 	}
 	public virtual void loadparameters() {
 		float barWidth = pixelSize / 1280f * Screen.width;
-		var menucar = (Transform)(GameObject.Find("/menucar").transform);
-		foreach (Transform child in ((IEnumerable)(menucar))) {
-			car = (carcontrol)(((Component)(child)).GetComponent(typeof(carcontrol)));
-			carname = (((UnityEngine.Object)(child)).name);
+		var menucar = GameObject.Find("/menucar").transform;
+		foreach (Transform child in menucar) {
+			car = (carcontrol)child.GetComponent(typeof(carcontrol));
+			carname = child.name;
 		}
 		indexes[0] = PlayerPrefs.GetInt((carname + "motor"));
 		indexes[1] = PlayerPrefs.GetInt((carname + "speed"));
@@ -207,7 +206,7 @@ public class menugarrage : MonoBehaviour {
 		values[3] = car.ParamBrake_max[indexes[3]];
 		{
 			for (int i = 0; i < textures.Length; i++) {
-				float width = Mathf.InverseLerp((float)minvalues[i], (float)maxvalues[i], (float)values[i]) * barWidth;
+				float width = Mathf.InverseLerp(minvalues[i], maxvalues[i], values[i]) * barWidth;
 				Rect inset = textures[i].pixelInset;
 				inset.width = width;
 				textures[i].pixelInset = inset;

@@ -36,14 +36,14 @@ public class menushowobject : MonoBehaviour
 					child.gameObject.active = false;
 				}
 			}
-			if (((UnityEngine.Object) (transform)).name == "garrage") {
+			if (transform.name == "garrage") {
 				((menucamera) (GameObject.Find("Main Camera").GetComponent(typeof(menucamera)))).togarrage();
 				foreach (Transform child in GameObject.Find("Main Camera").transform) {
 					child.gameObject.active = true;
 				}
 				((menugarrage) (GameObject.Find("/garrage").GetComponent(typeof(menugarrage)))).loadparameters();
 			}
-			if (((UnityEngine.Object) (transform)).name == "backfromgarrage") {
+			if (transform.name == "backfromgarrage") {
 				carsettings carsettings = ((carsettings) (GameObject.Find("/menucar").GetComponent(typeof(carsettings))));
 				carsettings.carindex = PlayerPrefs.GetInt("selectedcar");
 				print(carsettings.carindex);

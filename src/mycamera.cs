@@ -49,12 +49,12 @@ public class mycamera : MonoBehaviour
 	
 	public virtual void LateUpdate ()
 	{
-		if (!((UnityEngine.Object) (target))) {
+		if (!target) {
 			return;
 		}
 		Vector3 wantedPosition = transform.position;
 		Vector3 wantedPosition0 = target.position;
-		angularvelocity = Mathf.LerpAngle(angularvelocity, ((float) (car.rigidbody.angularVelocity.y)), rotationDamping * Time.deltaTime);
+		angularvelocity = Mathf.LerpAngle(angularvelocity, car.rigidbody.angularVelocity.y, rotationDamping * Time.deltaTime);
 		float wantedRotationAngle = target.eulerAngles.y - angularvelocity * rotationSize + posun;
 		Quaternion wantedRotation = Quaternion.Euler(0, wantedRotationAngle, 0);
 		float velocityangle = Vector3.Angle(car.rigidbody.velocity, car.transform.rotation * Vector3.left);
@@ -67,7 +67,7 @@ public class mycamera : MonoBehaviour
 			reverse = false;
 		}
 		float wantedHeight = target.position.y + height;
-		wantedPosition0.y = ((Vector3) transform.position).y;
+		wantedPosition0.y = transform.position.y;
 		wantedPosition0.y = Mathf.Lerp(wantedPosition0.y, wantedHeight, heightDamping * Time.deltaTime);
 		float stepdistance = Vector3.Distance(wantedPosition, wantedPosition0);
 		if (stepdistance > maxstep * Time.deltaTime) {

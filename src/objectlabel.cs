@@ -24,9 +24,9 @@ public class objectlabel : MonoBehaviour
 	
 	public virtual void OnGUI ()
 	{
-		Vector3 screenDirection = ((Vector3) (mojecamera.gameObject.transform.InverseTransformPoint(target.position)));
+		Vector3 screenDirection = mojecamera.gameObject.transform.InverseTransformPoint(target.position);
 		screenDirection.z = Mathf.Max(screenDirection.z, 1f);
-		transform.position = mojecamera.WorldToViewportPoint(((Vector3) (mojecamera.gameObject.transform.TransformPoint(screenDirection + ((Vector3) offset)))));
+		transform.position = mojecamera.WorldToViewportPoint(mojecamera.gameObject.transform.TransformPoint(screenDirection + (Vector3) offset));
 		transform.position = new Vector3(Mathf.Clamp(transform.position.x, clampBorderSize, 1f - clampBorderSize), Mathf.Clamp(transform.position.y, clampBorderSize, 1f - clampBorderSize), 0);
 	}
 
