@@ -44,15 +44,12 @@ namespace UnityScript.Lang
 		}
 
 		public int length => items.Count;
-		public int Length => items.Count;
 
 		public int Push(object item)
 		{
 			items.Add(item);
 			return items.Count;
 		}
-
-		public void Clear() => items.Clear();
 
 		public System.Array ToBuiltin(Type type)
 		{
