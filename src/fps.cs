@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -38,7 +37,7 @@ public class fps : MonoBehaviour
 		frames++;
 		if (!(timeleft > 0))
 		{
-			guiText.text = RuntimeServices.op_Addition(string.Empty, (accum / frames).ToString("f2"));
+			guiText.text = (accum / frames).ToString("f2");
 			timeleft = updateInterval;
 			accum = 0;
 			frames = 0;
